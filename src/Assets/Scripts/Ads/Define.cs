@@ -1,0 +1,20 @@
+using UnityEngine;
+
+#region ENUM
+
+public enum AdaptType
+{
+    None,
+    FullScreen,
+    TopLeft,
+    TopCenter,
+    TopRight,
+    MidLeft,
+    MidCenter,
+    MidRight,
+    BottomLeft,
+    BottomCenter,
+    BottomRight
+}
+
+#endregion

@@ -1,0 +1,5 @@
+public class cfg_PostcardCommon
+{
+
+    public readonly int id;
+}

@@ -1,0 +1,6 @@
+public class cfg_Title
+{
+
+    public readonly int id;
+	public readonly int NameLb;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class DragItemMono : MonoBehaviour
+{
+	[SerializeField]
+	private DragMono m_dragMono;
+
+	private void Awake()
+	{
+		if(m_dragMono == null)
+		{
+			m_dragMono = transform.ExParentComponet < DragMono >();
+		}
+	}
+
+	public void OnDrag(Vector2 delta)
+	{
+		m_dragMono.OnDrag(delta);
+	}
+}

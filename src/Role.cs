@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public abstract class Role
+{
+	protected Role()
+	{
+
+	}
+
+}

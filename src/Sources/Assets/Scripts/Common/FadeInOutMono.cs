@@ -1,0 +1,52 @@
+using UnityEngine;
+
+[RequireComponent(typeof(UIPanel))]
+public class FadeInOutMono : MonoBehaviour {
+    public float fadeInTime = 0.25f;
+    [SerializeField]
+    private FadeType m_fadeType;
+    public FadeType fadeType
+    {
+        get { return m_fadeType; }
+        set { SetFadeType(value); }
+    }
+
+    private float m_timeCount;
+    private UIPanel m_panel;
+
+    public System.Action OnComplete;
+
+    void Awake()
+    {
+        m_panel = transform.GetComponent<UIPanel>();
+        SetFadeType(m_fadeType);
+    }
+
+    public void  SetFadeType(FadeType type)
+    {
+        m_fadeType = type;
+        m_panel.alpha = m_fadeType == FadeType.FadeIn ? 0 : 1;
+    }
+
+    void Update()
+    {
+        m_timeCount += Time.deltaTime;
+
+        float temp = m_timeCount / fadeInTime;
+        if (temp < 1)
+        {
+            m_panel.alpha = fadeType == FadeType.FadeIn ? temp : 1 - temp;
+
+        }
+        else
+        {
+            m_panel.alpha = fadeType == FadeType.FadeIn ? 1 : 0;
+            this.enabled = false;
+            m_timeCount = 0;
+            if (OnComplete != null)
+            {
+                OnComplete.Invoke();
+            }
+        }
+    }
+}
