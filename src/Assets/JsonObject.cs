@@ -10,7 +10,7 @@ public class JsonObject
 	private static Printer m_printer = new Printer();
 	private static Printer m_pretty_printer = new Printer(true);
 
-	private static Parser m_parser;
+	private static Parser m_parser = new Parser();
 	private static object m_printer_lock = new object();
 	private static object m_pretty_printer_lock = new object();
 	private static object m_parser_lock = new object();

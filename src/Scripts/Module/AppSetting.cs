@@ -1,31 +1,7 @@
 using UnityEngine;
 
-public class AppSetting : GlobalMonoSingleton<AppSetting>
+public partial class AppSetting : GlobalMonoSingleton<AppSetting>
 {
-
-	public float BGMVolume
-    {
-		set
-		{
-			PlayerPrefs.SetFloat("BGMVolume", value);
-		}
-		get
-		{
-			return PlayerPrefs.GetFloat("BGMVolume", 1.0f);
-		}
-	}
-
-	public float SEVolume
-    {
-		set
-		{
-			PlayerPrefs.SetFloat("SEVolume", value);
-		}
-		get
-		{
-			return PlayerPrefs.GetFloat("SEVolume", 1.0f);
-		}
-	}
 
 	public bool VibratorStatus
     {

@@ -12,6 +12,11 @@ public class MailHelper
         Singleton<PlayerData>.Instance.MailList.Add(mail);
     }
 
+    public static void FireMail(int money, int ticket, int friendId)
+    {
+        FireMail(money, ticket, friendId, null);
+    }
+
     public static Mail CreateMail(int money, int ticket, int friendId, List<Goods> gods)
     {
         Mail mail = new Mail();

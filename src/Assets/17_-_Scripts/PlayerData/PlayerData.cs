@@ -2,28 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public class Specialty : Goods
-{
-    public override GoodsType mType
-    {
-        get
-        {
-            return GoodsType.Gs_Specialty;
-        }
-    }
-}
-
-public class Treasure : Goods
-{
-    public override GoodsType mType
-    {
-        get
-        {
-            return GoodsType.Gs_Treasure ;
-        }
-    }
-}
-
 [Serializable]
 public class PlayerData : Singleton<PlayerData>
 {

@@ -4,7 +4,7 @@ public class DataSaveHelper
 { 
     static string m_savePath = Application.persistentDataPath+"/Data/";
     private const string DesKey = "KEY_HERE";
-    public static void SaveData(object obj)
+    public static void SaveData<T>(T obj)
     {
         string encode = DesHelper.Encode(JsonUtility.ToJson(obj),DesKey);
         FileUtility.SaveFile(m_savePath + obj.GetType().Name,

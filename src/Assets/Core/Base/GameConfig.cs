@@ -28,6 +28,10 @@ public class GameConfig
 	{
 		return (cfg_Common)ConfigManager.GetRecordByIndex(typeof(cfg_Common), index, key); 
 	}
+	public static cfg_Common Common()
+	{
+		return Common(1, 1);
+	}
 	 public static int Common_Index_Num()
 	{
 		return ConfigManager.GetRecordCount(typeof(cfg_Common));
@@ -59,6 +63,10 @@ public class GameConfig
 	 public static int Friend_Num(int index)
 	{
 		return ConfigManager.GetRecordNum(typeof(cfg_Friend),index);
+	}
+	 public static int Friend_Num()
+	{
+		return Friend_Num(1);
 	}
 	public static cfg_GamePlayTips GamePlayTips(int index, int key)
 	{
@@ -208,6 +216,10 @@ public class GameConfig
 	{
 		return (cfg_Time)ConfigManager.GetRecordByIndex(typeof(cfg_Time), index, key); 
 	}
+	public static cfg_Time Time()
+	{
+		return Time(1, 1);
+	}
 	 public static int Time_Index_Num()
 	{
 		return ConfigManager.GetRecordCount(typeof(cfg_Time));
@@ -228,6 +240,10 @@ public class GameConfig
 	{
 		return ConfigManager.GetRecordNum(typeof(cfg_Title),index);
 	}
+	 public static int Title_Num()
+	{
+		return Title_Num(1);
+	}
 	public static cfg_Treasure Treasure(int index, int key)
 	{
 		return (cfg_Treasure)ConfigManager.GetRecordByIndex(typeof(cfg_Treasure), index, key); 
@@ -239,5 +255,9 @@ public class GameConfig
 	 public static int Treasure_Num(int index)
 	{
 		return ConfigManager.GetRecordNum(typeof(cfg_Treasure),index);
+	}
+	 public static int Treasure_Num()
+	{
+		return Treasure_Num(1);
 	}
 }

@@ -164,7 +164,7 @@ public class MailUI : PopUIBase {
         MessageBoxUI messageBoxUI =
             GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<MessageBoxUI>(WindowDef.MessageBoxUI);
 
-        if (rlt == AdsRlt.Success)
+        if (rlt == AdsRlt.Succ)
         {
             MailModel.ColloctMail(index);
 
@@ -188,7 +188,7 @@ public class MailUI : PopUIBase {
         var index = int.Parse(m_selectItem.name);
         var messageBoxUI =
            GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<MessageBoxUI>(WindowDef.MessageBoxUI);
-        if (rlt == CommentsRlt.Success)
+        if (rlt == CommentsRlt.Succ)
         {
             MailModel.ColloctMail(index);
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(124), MessageBoxType.MB_Ok);

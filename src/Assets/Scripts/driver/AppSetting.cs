@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 本地化数据，存储设置，语言等配置
 /// </summary>
-public class AppSetting : GlobalMonoSingleton<AppSetting>
+public partial class AppSetting : GlobalMonoSingleton<AppSetting>
 {
 	/// <summary>
 	/// 设计尺寸

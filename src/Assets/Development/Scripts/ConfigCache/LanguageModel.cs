@@ -1,10 +1,6 @@
 using UnityEngine;
 
-public class LanguageModel 
+public partial class LanguageModel 
 {
 	
-	public static string GetLabel(int lableId)
-	{
-		return CommonModel.GetLabel (lableId);
-	}
 }

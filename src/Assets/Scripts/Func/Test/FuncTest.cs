@@ -222,7 +222,7 @@ public class FuncTest : MonoBehaviour
 		if (GUI.Button(GetBtRect(), string.Format("<color=#00FFFF><size=18>{0}</size></color>", "得到全部称号")))
 		{
 			
-			for(int i=1; i<=GameConfig.Time_Num(1); i++)
+			for(int i=1; i<=GameConfig.Title_Num(1); i++)
 			{
 				TitleItem item = PlayerData.Instance.TitleData.AddTitle(i);
 			}

@@ -217,7 +217,7 @@ public class GoodsFactory
                 pos.BgIndex = bgIndex + 1;
                 result.Add(pos);
             }
-            else if (cLv == CardLLv.L_Special)
+            else if (cLv == CardLLv.L_R_Card)
             {
                 int[] cardSLProp = new int[3];
                 for (int j = 0; j< goodsCfgList.Count;++j)
@@ -266,7 +266,7 @@ public class GoodsFactory
         for (int i = 0; i < posList.Count; i++)
         {
             //随机背景
-            if (posList[i].cardLv == CardLLv.L_Special)
+            if (posList[i].cardLv == CardLLv.L_R_Card)
             {
                 int size = GameConfig.postcard_Num((int)posList[i].SCardType);
                 posList[i].BgIndex = RandomUtil.RandomInt(1, size);
@@ -281,8 +281,8 @@ public class GoodsFactory
                         List<int> cardList = new List<int>();
                         for (int j = 1; j <= size; j++)
                         {
-                            var cfg = GameConfig.postcard((int)posList[i].SCardType, j);
-                            if (cfg.eSDireciton == (int)posList[i].esDir + 1)
+                            var cfgRow = GameConfig.postcard((int)posList[i].SCardType, j);
+                            if (cfgRow.eSDireciton == (int)posList[i].esDir + 1)
                             {
                                 cardList.Add(j);
                             }
@@ -462,7 +462,7 @@ public class GoodsFactory
             else if (ranIndex == 3)
             {
                 FriendId = 3;
-                int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd3Tx.Count());
+                int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd3Tx.Count() - 1);
                 FriendImageIndex = cfg.NoRainFd3Tx[ranImageIndex];
                 return;
             }
@@ -623,7 +623,7 @@ public static class GoodsUtil
         return separateGd;
     }
 
-    public static bool CheckIsGoods(GoodsType gsType)
+    public static bool CheckIsGoods(this GoodsType gsType)
     {
         if (gsType == GoodsType.Gs_Amulet || gsType == GoodsType.Gs_Food || gsType == GoodsType.Gs_Tools)
         {
@@ -714,7 +714,7 @@ public static class GoodsUtil
 
     public static bool CanHaveFriend(CardLLv cardLv)
     {
-        if (cardLv == CardLLv.L_Special)
+        if (cardLv == CardLLv.L_R_Card)
         {
             return false;
         }
@@ -723,7 +723,7 @@ public static class GoodsUtil
 
     public static bool CanRain(CardLLv cardLv, CardSLv cardsLv)
     {
-        if (cardLv == CardLLv.L_Special || IsTRCard(cardLv) || cardsLv == CardSLv.S_A_Card)
+        if (cardLv == CardLLv.L_R_Card || IsTRCard(cardLv) || cardsLv == CardSLv.S_A_Card)
         {
             return false;
         }
@@ -749,7 +749,7 @@ public static class GoodsUtil
             }
             else
             {
-                int rd = RandomUtil.RandomInt(0, foodList.Count);
+                int rd = RandomUtil.RandomInt(0, foodList.Count - 1);
                 Singleton<PlayerData>.Instance.package.GoodsList[0] = (Goods)GoodsUtil.SeparateGoods(foodList[rd], 1);
             }
         }
@@ -785,7 +785,7 @@ public static class GoodsUtil
                 }
                 else
                 {
-                    int rd = RandomUtil.RandomInt(0, toolsList.Count);
+                    int rd = RandomUtil.RandomInt(0, toolsList.Count - 1);
                    
                     if (toolsList[rd].bPermanent)
                     {

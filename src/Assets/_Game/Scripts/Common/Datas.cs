@@ -11,6 +11,7 @@ public class Treasure : IGoods
 
 	public Treasure(int gid) : base(gid)
 	{
+		this.mType = GoodsType.Gs_Treasure;
 
 	}
 

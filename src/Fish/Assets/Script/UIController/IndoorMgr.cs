@@ -29,7 +29,7 @@ public class IndoorMgr :  MonoSingleton<IndoorMgr>
     public void RefershRole()
     {
         PlayerStatus status = IndoorModel.GetRoleStatus();
-        if(status == PlayerStatus.NotEmployee || status == PlayerStatus.Travel)
+        if(status == PlayerStatus.None || status == PlayerStatus.Travel)
         {
             m_roleStatus.SetTab(0);
             return ;

@@ -25,7 +25,7 @@ public class FadeInOutMono : MonoBehaviour {
     public void  SetFadeType(FadeType type)
     {
         m_fadeType = type;
-        m_panel.alpha = m_fadeType == FadeType.FadeIn ? 0 : 1;
+        m_panel.alpha = m_fadeType == FadeType.In ? 0 : 1;
     }
 
     void Update()
@@ -35,12 +35,12 @@ public class FadeInOutMono : MonoBehaviour {
         float temp = m_timeCount / fadeInTime;
         if (temp < 1)
         {
-            m_panel.alpha = fadeType == FadeType.FadeIn ? temp : 1 - temp;
+            m_panel.alpha = fadeType == FadeType.In ? temp : 1 - temp;
 
         }
         else
         {
-            m_panel.alpha = fadeType == FadeType.FadeIn ? 1 : 0;
+            m_panel.alpha = fadeType == FadeType.In ? 1 : 0;
             this.enabled = false;
             m_timeCount = 0;
             if (OnComplete != null)

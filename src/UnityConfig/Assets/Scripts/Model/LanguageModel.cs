@@ -5,7 +5,7 @@ using System.Reflection;
 /// 语言模型
 /// </summary>
 
-public class LanguageModel
+public partial class LanguageModel
 {
     public static LanguageType languageType 
     {

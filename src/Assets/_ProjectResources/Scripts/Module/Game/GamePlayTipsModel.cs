@@ -1,4 +1,3 @@
-using Kit.ErrorCode;
 
 public class GamePlayTipsModel
 {

@@ -66,7 +66,7 @@ public class SoundDetailUI : PopUIBase
     {
 
         int tag = play ? 1 : 0;
-        if (m_type == SoundType.Common)
+        if (m_type == SoundType.Normal)
             m_tabGroup.transform.ExChild("nl").ExSetTab(tag);
         else
             m_tabGroup.transform.ExChild("rare").ExSetTab(tag);
