@@ -1,6 +1,6 @@
 // Stands in for Unity's engine (UnityEngine.Resources), written from the project's callers. The assets are under
 // <program folder>/Resources (the build copies src/Assets/Resources there): a TextAsset is a file whose path without
-// its last extension is the asked path; a GameObject is a plain prefab file <path>.prefab (format in CONTRACT.md) or
+// its last extension is the asked path; a GameObject is a plain prefab file <path>.prefab (format in README.md) or
 // else a placeholder named after the path's last part, holding the script of that name when there is one; a Texture
 // or AudioClip is a blank placeholder.
 using System;

@@ -1,6 +1,6 @@
 // Stands in for Unity's engine (UnityEngine): the host side that Unity's player would be. The start (example/) and
 // the tests drive the game through it: a fresh world, frames of the fixed-step loop, the player's hands (click, GUI
-// button, key, pause) and eyes (Find, Dump, Errors). See CONTRACT.md, "Engine host API".
+// button, key, pause) and eyes (Find, Dump, Errors). See README.md, "The start".
 using System;
 using System.Collections.Generic;
 using System.Reflection;
