@@ -144,14 +144,14 @@ public class TimeLine : Singleton<TimeLine>
 					MailHelper.FireMail (PlayerData.Instance.VisitFriend.money.Count,
 						PlayerData.Instance.VisitFriend.ticket.Count,
 						PlayerData.Instance.VisitFriend.FriendId,
-						PlayerData.Instance.VisitFriend.AmuletList);
+						null);
 				}
 				EventCenter.BroadCast (EventDef.eMsg_FriendLeave, PlayerData.Instance.VisitFriend.FriendId);
 				if (PlayerData.Instance.VisitFriend.AmuletList != null && PlayerData.Instance.VisitFriend.AmuletList.Count != 0) 
 				{
 					MailHelper.FireMail (0, 0,
 						PlayerData.Instance.VisitFriend.FriendId,
-						PlayerData.Instance.VisitFriend.AmuletList);
+						new List<Goods> (PlayerData.Instance.VisitFriend.AmuletList));
 				}
 				PlayerData.Instance.VisitFriend.SetInValid ();
 			}

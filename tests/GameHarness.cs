@@ -12,7 +12,9 @@ public static class GameHarness
 {
     public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "frog-tests-" + Environment.ProcessId);
 
-    static GameHarness()
+    // before any test touches the game: DataSaveHelper fixes its save folder at first use
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void SetDataDir()
     {
         UnityHost.DataPathOverride = DataDir;
     }

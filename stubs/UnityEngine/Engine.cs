@@ -27,6 +27,7 @@ namespace UnityEngine
         static readonly List<SceneLoad> s_loads = new List<SceneLoad>();
         static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+        static readonly Dictionary<string, Type> s_receivers = new Dictionary<string, Type>();
         static int s_assemblyCount;
         const int MaxFillDepth = 5;
         const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -464,8 +465,47 @@ namespace UnityEngine
                         received = true;
                 }
             }
+            // a placeholder stands for the scene's object that holds the receiver: the one script declaring it
+            Type r = received || options != SendMessageOptions.RequireReceiver || !go.m_placeholder || !go.activeInHierarchy ? null : ReceiverType(name);
+            if (r != null)
+                received = Message(GetComponent(go, r, true), name, value, true);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
+        }
+
+        // the only script type (project or stand-in) that declares a method of that name, else null
+        static Type ReceiverType(string name)
+        {
+            Type found;
+            if (s_receivers.TryGetValue(name, out found))
+                return found;
+            Assembly engine = typeof(Component).Assembly;
+            int count = 0;
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (asm.IsDynamic || (asm != engine && Array.Find(asm.GetReferencedAssemblies(), a => a.Name == engine.GetName().Name) == null))
+                    continue;
+                Type[] types;
+                try
+                {
+                    types = asm.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                foreach (Type t in types)
+                {
+                    if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && CanAdd(t) && Array.Exists(t.GetMethods(Declared), m => m.Name == name))
+                    {
+                        found = t;
+                        count++;
+                    }
+                }
+            }
+            found = count == 1 ? found : null;
+            s_receivers[name] = found;
+            return found;
         }
 
         // ---- coroutines and Invoke

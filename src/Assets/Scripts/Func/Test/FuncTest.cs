@@ -116,7 +116,7 @@ public class FuncTest : MonoBehaviour
         //test shop
         if (GUI.Button(GetBtRect(), string.Format("<color=#00FFFF><size=18>{0}</size></color>", "购买随机商品")))
         {
-            PlayerData.Instance.repository.GoodsList.Add(GoodsFactory.CreateGoods(100001, 10086));
+            PlayerData.Instance.repository.GoodsList.Insert(0, GoodsFactory.CreateGoods(100001, 10086));
             Debug.Log(PlayerData.Instance.repository.GoodsList.Count);
             Goods goods = (Goods)GoodsUtil.SeparateGoods(PlayerData.Instance.repository.GoodsList[0], 10);
             Debug.Log(goods.Count);

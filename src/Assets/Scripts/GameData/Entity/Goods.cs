@@ -470,13 +470,13 @@ public class GoodsFactory
         if (ranIndex == 4)
         {
             FriendId = 6;
-            FriendImageIndex = RandomUtil.RandomInt(0, cfg.Friend6Tx.Count() - 1);
+            FriendImageIndex = cfg.Friend6Tx[RandomUtil.RandomInt(0, cfg.Friend6Tx.Count() - 1)];
            
         }
         if (ranIndex == 5)
         {
             FriendId = 5;
-            FriendImageIndex = RandomUtil.RandomInt(0, cfg.Friend5Tx.Count() - 1);
+            FriendImageIndex = cfg.Friend5Tx[RandomUtil.RandomInt(0, cfg.Friend5Tx.Count() - 1)];
          
         }
         if(ranIndex == 3)

@@ -108,7 +108,7 @@ public class Package : Container
         float totalFactor = 1;
         for (int index = 0; index < GoodsList.Count; ++index)
         {
-            totalFactor *= GoodsList[index].TimeFactor;
+            totalFactor *= GoodsList[index].Valid() ? GoodsList[index].TimeFactor : 1;
         }
         var timeCfg = GameConfig.Time(1, 1);
         int t = ((int)(timeCfg.GetOutTimeBase * totalFactor)) < (int)timeCfg.ComeBackTimeMin ? timeCfg.ComeBackTimeMin : (int)(timeCfg.GetOutTimeBase * totalFactor);

@@ -250,6 +250,7 @@ public class xUtils : MonoBehaviour {
     public static void CheckAdsComment()
     {
         AdsModel.CheckAds();
+        CommentsModel.CheckComments();
     }
 	void stateResult(string data)
 	{
