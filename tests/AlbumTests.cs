@@ -16,15 +16,9 @@ public class AlbumTests
         GameHarness.StartAfterGuide();
         GameHarness.Tap("UI Root/Outdoor", "IndoorBtn");
         GameHarness.Frames(60);
-        UnityHost.Click();
-        GameHarness.Frames(1);
-        UnityHost.Click();
-        GameHarness.Frames(2);
+        GameHarness.OpenGm();
         foreach (string caption in gmButtons)
-        {
-            UnityHost.PressGui(caption);
-            GameHarness.Frames(2);
-        }
+            GameHarness.Gm(caption);
         GameHarness.Tap("UI Root/Indoor", "InsideRoomBtn");
         GameHarness.Frames(2);
         GameHarness.Tap("UI Root/InsideRoomUI", roomBtn);

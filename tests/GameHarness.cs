@@ -71,6 +71,21 @@ public static class GameHarness
             go.SendMessage(method, arg);
     }
 
+    /// The GM panel (FuncTest): a double click shows it, then a button is pressed by its caption.
+    public static void OpenGm()
+    {
+        UnityHost.Click();
+        UnityHost.Step(1);
+        UnityHost.Click();
+        UnityHost.Step(2);
+    }
+
+    public static void Gm(string caption)
+    {
+        UnityHost.PressGui(caption);
+        UnityHost.Step(2);
+    }
+
     public static void Frames(int n)
     {
         UnityHost.Step(n);

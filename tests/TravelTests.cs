@@ -11,20 +11,6 @@ public class TravelTests
         get { return PlayerData.Instance; }
     }
 
-    static void OpenGm()
-    {
-        UnityHost.Click();
-        GameHarness.Frames(1);
-        UnityHost.Click();
-        GameHarness.Frames(2);
-    }
-
-    static void Gm(string caption)
-    {
-        UnityHost.PressGui(caption);
-        GameHarness.Frames(2);
-    }
-
     static bool Open(WindowDef w)
     {
         return WindowManager.Instance.IsWindowOpen(w);
@@ -52,8 +38,8 @@ public class TravelTests
     public void TheGmTimeStepTakesThePackedFrogOnATripAndItsEventsShowInTurn()
     {
         GameHarness.StartAfterGuide();
-        OpenGm();
-        Gm("商品");
+        GameHarness.OpenGm();
+        GameHarness.Gm("商品");
         GameHarness.Tap("UI Root/Outdoor", "IndoorBtn");
         GameHarness.Frames(30);
         GameHarness.Tap("UI Root/Indoor", "LuggageBtn");
@@ -67,7 +53,7 @@ public class TravelTests
 
         int steps = 0, before = Data.Postcards.Count;
         while (!Data.IsOutDoor && steps++ < 10)
-            Gm("过1分钟");
+            GameHarness.Gm("过1分钟");
         Assert.True(Data.fuPackage.bVaild);
         // the trip lasts GetOutTimeBase minutes times the packed goods' factors (empty slots count for nothing)
         int trip = (int)(GameConfig.Time(1, 1).GetOutTimeBase * Data.package.GoodsList[0].TimeFactor);
@@ -75,7 +61,7 @@ public class TravelTests
         int cards = Data.fuPackage.postcardList.Count + Data.Postcards.Count - before;
         Assert.True(cards > 0);
         while (Data.IsOutDoor && steps++ < 30)
-            Gm("过1分钟");
+            GameHarness.Gm("过1分钟");
         Assert.True(IndoorModel.IsInHome());
         Assert.Equal(before + cards, Data.Postcards.Count);
         Assert.False(Data.fuPackage.bVaild || Data.package.HaveFood());
@@ -132,13 +118,13 @@ public class TravelTests
         UnityHost.PressGui("商品");
         GameHarness.Frames(2);
         Assert.Null(Data.repository.FindGoods(300001));
-        OpenGm();
+        GameHarness.OpenGm();
         int tickets = MoneyModel.GetTicket(), mails = Data.MailList.Count;
         string[] buttons = { "过1分钟", "测试支付", "Add Ticket", "呱呱状态下一个", "商品", "生成明信片", "购买随机商品", "添加邮件",
             "朋友来访", "测试朋友", "测试通知事件", "随机称号", "得到全部日记", "得到全部珍品特产", "清空珍品特产", "得到全部称号",
             "添加钱和抽奖券", "广告邮件", "检查评论", "发送珍品" };
         foreach (string b in buttons)
-            Gm(b);
+            GameHarness.Gm(b);
         GameHarness.Frames(30);
         Assert.Equal(tickets + 2 * 10086, MoneyModel.GetTicket());
         Assert.Equal(1, Data.repository.FindGoods(300001).Count);
@@ -149,13 +135,13 @@ public class TravelTests
         Data.repository.DairyList.ForEach(d => Assert.NotEqual("", LanguageModel.GetLabel(d.DesLb)));
         Assert.Single(Data.repository.TreasureList);
         int day = Data.dayNightStatus;
-        Gm("白天/晚上");
+        GameHarness.Gm("白天/晚上");
         Assert.Equal(1 - day, Data.dayNightStatus);
         Assert.False(PlayerDataMsgHelper.Instance.bEmpty());
 
         if (Open(WindowDef.MessageBoxUI))
             GameHarness.Tap("UI Root/MessageBoxUI", "OKBtn");
-        Gm("退出按钮");
+        GameHarness.Gm("退出按钮");
         Assert.True(Open(WindowDef.MessageBoxUI));
         GameHarness.Tap("UI Root/MessageBoxUI", "OKBtn");
         GameHarness.Frames(2);

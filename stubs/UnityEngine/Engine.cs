@@ -479,28 +479,13 @@ namespace UnityEngine
             Type found;
             if (s_receivers.TryGetValue(name, out found))
                 return found;
-            Assembly engine = typeof(Component).Assembly;
             int count = 0;
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Type t in EngineTypes())
             {
-                if (asm.IsDynamic || (asm != engine && Array.Find(asm.GetReferencedAssemblies(), a => a.Name == engine.GetName().Name) == null))
-                    continue;
-                Type[] types;
-                try
+                if (typeof(MonoBehaviour).IsAssignableFrom(t) && CanAdd(t) && Array.Exists(t.GetMethods(Declared), m => m.Name == name))
                 {
-                    types = asm.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                {
-                    if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && CanAdd(t) && Array.Exists(t.GetMethods(Declared), m => m.Name == name))
-                    {
-                        found = t;
-                        count++;
-                    }
+                    found = t;
+                    count++;
                 }
             }
             found = count == 1 ? found : null;
@@ -859,24 +844,13 @@ namespace UnityEngine
             }
         }
 
-        // a script type by its simple name, in any loaded assembly that uses the engine
-        internal static Type FindScriptType(string name)
+        // every type of the loaded assemblies that use the engine (the game's and the stand-ins')
+        static IEnumerable<Type> EngineTypes()
         {
-            Assembly[] asms = AppDomain.CurrentDomain.GetAssemblies();
-            if (asms.Length != s_assemblyCount)
-            {
-                s_types.Clear();
-                s_assemblyCount = asms.Length;
-            }
-            Type found;
-            if (s_types.TryGetValue(name, out found))
-                return found;
             Assembly engine = typeof(Component).Assembly;
-            foreach (Assembly asm in asms)
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (asm.IsDynamic || found != null)
-                    continue;
-                if (asm != engine && Array.Find(asm.GetReferencedAssemblies(), a => a.Name == engine.GetName().Name) == null)
+                if (asm.IsDynamic || (asm != engine && Array.Find(asm.GetReferencedAssemblies(), a => a.Name == engine.GetName().Name) == null))
                     continue;
                 Type[] types;
                 try
@@ -889,11 +863,30 @@ namespace UnityEngine
                 }
                 foreach (Type t in types)
                 {
-                    if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters)
-                    {
-                        found = t;
-                        break;
-                    }
+                    if (t != null)
+                        yield return t;
+                }
+            }
+        }
+
+        // a script type by its simple name, in any loaded assembly that uses the engine
+        internal static Type FindScriptType(string name)
+        {
+            Assembly[] asms = AppDomain.CurrentDomain.GetAssemblies();
+            if (asms.Length != s_assemblyCount)
+            {
+                s_types.Clear();
+                s_assemblyCount = asms.Length;
+            }
+            Type found;
+            if (s_types.TryGetValue(name, out found))
+                return found;
+            foreach (Type t in EngineTypes())
+            {
+                if (t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters)
+                {
+                    found = t;
+                    break;
                 }
             }
             s_types[name] = found;
