@@ -36,7 +36,7 @@ public static class GameHarness
     }
 
     /// Starts the game and runs until the first scene after Loading is up.
-    public static void Start(bool keepSave = false, int frames = 300)
+    public static void Start(bool keepSave = false, int frames = 400)
     {
         Fresh(keepSave);
         new GameObject("GameStart").AddComponent<GameStart>();
@@ -44,7 +44,7 @@ public static class GameHarness
     }
 
     /// Starts a game whose guide is already over: it loads into Outdoor.
-    public static void StartAfterGuide(int frames = 300)
+    public static void StartAfterGuide(int frames = 400)
     {
         Fresh();
         Directory.CreateDirectory(DataDir);

@@ -31,7 +31,9 @@ public class GuideTests
         foreach (string m in new[] { "NameOkBtn", "ReadyBtn", "OpenPackFoodBtn", "SelectFoodBtn", "OpenPackLuckBtn", "SelectLuckBtn", "PackSelectOverBtn" })
             Guide(m);
         Assert.Equal("Kero", PlayerModel.GetName());
+        Assert.Equal(new[] { 100001, 200001 }, Singleton<PlayerData>.Instance.package.GoodsList.GetRange(0, 2).ConvertAll(g => g.mGid));
         Assert.False(WindowManager.Instance.IsWindowOpen(WindowDef.LuggageDeskUI));
+        Assert.False(WindowManager.Instance.IsWindowOpen(WindowDef.PackageUI));
         Guide("Go2Outdoor", 90);
         Assert.Equal("Outdoor", GameHarness.Scene);
         Assert.Equal("step9", Step());

@@ -100,16 +100,11 @@ public class AppLifecycleTests
 public class HealthSplashTests
 {
     [Fact]
-    public void TheSplashGoesOnToLoadingAfterTwoAndAHalfSeconds()
+    public void TheStartShowsTheSplashThenLoadingAfterTwoAndAHalfSeconds()
     {
-        GameHarness.StartAfterGuide();
-        GlobalMonoSingleton<SceneManager>.Instance.LoadScene(SceneType.HealthGame);
-        int frames = 0;
-        while (GameHarness.Scene != "HealthGame" && frames++ < 100)
-            GameHarness.Frames(1);
-        GameHarness.Frames(72);
+        GameHarness.StartAfterGuide(72);
         Assert.Equal("HealthGame", GameHarness.Scene);
-        GameHarness.Frames(40);
+        GameHarness.Frames(20);
         Assert.Equal("Loading", GameHarness.Scene);
         GameHarness.Frames(300);
         Assert.Equal("Outdoor", GameHarness.Scene);

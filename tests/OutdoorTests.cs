@@ -82,7 +82,7 @@ public class OutdoorTests
         GameHarness.Frames(30);
         Assert.Equal(-1, OutdoorModel.GetLuckFlowerIndex());
         Assert.False(GameHarness.Find(Outdoor + "/flowerRoot/18").activeSelf);
-        Assert.Equal(1, PlayerData.Instance.repository.FindGoods(GameConfig.Common(1, 1).LuckGrassGid).Count);
+        Assert.Equal(2, PlayerData.Instance.repository.FindGoods(GameConfig.Common(1, 1).LuckGrassGid).Count); // the guide's charm too
 
         // day from 0:00 to DayTime hours (UTC), night after; the home marker shows while the frog is not travelling
         DateTime day = DateTime.UtcNow.Date.AddDays(1);

@@ -9,7 +9,7 @@ public class StartTests
     {
         GameHarness.Fresh();
         new GameObject("GameStart").AddComponent<GameStart>();
-        GameHarness.Frames(40);
+        GameHarness.Frames(120);
         Assert.Equal("Loading", GameHarness.Scene);
         GameHarness.Frames(260);
         Assert.Equal("Indoor", GameHarness.Scene);
@@ -36,5 +36,18 @@ public class StartTests
         Assert.Equal(321, MoneyModel.GetMoney());
         Assert.Equal("Kero", PlayerModel.GetName());
         Assert.True(File.Exists(Path.Combine(GameHarness.DataDir, "Data", "PlayerInterData")));
+    }
+
+    [Fact]
+    public void ASaveCutShortStartsANewGame()
+    {
+        GameHarness.Start();
+        string path = Path.Combine(GameHarness.DataDir, "Data", "PlayerInterData");
+        byte[] save = File.ReadAllBytes(path);
+        File.WriteAllBytes(path, save[..(save.Length / 2)]);
+        GameHarness.Start(true);
+        Assert.Equal("Indoor", GameHarness.Scene);
+        Assert.True(WindowManager.Instance.IsWindowOpen(WindowDef.GuideUI));
+        Assert.Single(UnityHost.Errors);
     }
 }

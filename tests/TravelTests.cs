@@ -120,6 +120,12 @@ public class TravelTests
         Assert.Null(Data.repository.FindGoods(300001));
         GameHarness.OpenGm();
         int tickets = MoneyModel.GetTicket(), mails = Data.MailList.Count;
+        // the random title is one not yet held: with all but the last held, the last (a press adds one 99 times in 100)
+        for (int i = 1; i < TitleModel.TitleMaxCount; i++)
+            Data.TitleData.AddTitle(i);
+        for (int i = 0; i < 3 && !Data.TitleData.Contain(TitleModel.TitleMaxCount); i++)
+            GameHarness.Gm("随机称号");
+        Assert.True(Data.TitleData.Contain(TitleModel.TitleMaxCount));
         string[] buttons = { "过1分钟", "测试支付", "Add Ticket", "呱呱状态下一个", "商品", "生成明信片", "购买随机商品", "添加邮件",
             "朋友来访", "测试朋友", "测试通知事件", "随机称号", "得到全部日记", "得到全部珍品特产", "清空珍品特产", "得到全部称号",
             "添加钱和抽奖券", "广告邮件", "检查评论", "发送珍品" };

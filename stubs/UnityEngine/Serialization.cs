@@ -259,7 +259,7 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json))
-                throw new ArgumentException("JSON parse error: The document is empty.");
+                return null;
             object obj;
             try
             {

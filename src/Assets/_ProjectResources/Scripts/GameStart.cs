@@ -11,7 +11,7 @@ public class GameStart : MonoBehaviour
 
     void Start()
     {
-        GlobalMonoSingleton<SceneManager>.Instance.LoadScene(SceneType.Loading);
+        GlobalMonoSingleton<SceneManager>.Instance.LoadScene(SceneType.HealthGame);
     }
 
     void LoadGlobal()

@@ -177,7 +177,10 @@ public class FuncTest : MonoBehaviour
 						randomIndex.Add(i);
 				}
 				int index = RandomUtil.RandomInt(1, randomIndex.Count);
-				TitleItem item = PlayerData.Instance.TitleData.AddTitle(index);
+				if (randomIndex.Count > 0)
+				{
+					TitleItem item = PlayerData.Instance.TitleData.AddTitle(randomIndex[index - 1]);
+				}
 
 			}
 			PlayerData.Instance.Save();

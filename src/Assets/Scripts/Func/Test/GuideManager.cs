@@ -26,6 +26,8 @@ public class GuideManager : GlobalMonoSingleton<GuideManager>
 	void StartGuide()
 	{
 		Singleton<PlayerData>.Instance.Init();
+		PackageModel.AddPackItem(100001, 1);
+		PackageModel.AddPackItem(200001, 1);
 
 		GuideUI guide = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<GuideUI>(WindowDef.GuideUI);
 		NextStep();
