@@ -439,6 +439,7 @@ public class TimeLine : Singleton<TimeLine>
 		List<Postcard> postcardList = GoodsFactory.CreatePostcard (PlayerData.Instance.package, ref dirType);
 		if (postcardList.Count == 0) 
 		{
+			PlayerData.Instance.fuPackage = fp;
 			return;
 		}
 		long postcardOffsetTimeOutDoor = goOutTime / postcardList.Count;
@@ -458,6 +459,7 @@ public class TimeLine : Singleton<TimeLine>
 		GoodsUtil.GetSpeacGidByEsDir (dirType, ref filterGidList, ref filterGidPropList);
 		if (filterGidList.Count == 0) {
 			Debug.LogWarning ("logic Error!");
+			PlayerData.Instance.fuPackage = fp;
 			return;
 		}
 		for (int i = 0; i < Count; ++i) 

@@ -98,6 +98,8 @@ public class LanguageTests
             LocalizationLabel lb = GuideLabel().GetComponent<LocalizationLabel>();
             lb.SetID(85).GetComponent<LocalizationLabel>().RefreshParam("cake", "FeiFei");
             Assert.Equal("FeiFei ate the cake and looks happy!", GuideLabel().text);
+            LanguageModel.languageType = LanguageType.FTZW;
+            Assert.Equal("領取成功！", LanguageModel.GetLabel(124));
             Assert.Empty(UnityHost.Errors);
         }
         finally

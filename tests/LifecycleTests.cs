@@ -42,6 +42,9 @@ public class MusicTests
         Assert.True(MusicManager.Instance.PlayBG("bgm"));
         Assert.Single(Array.FindAll(MusicManager.Instance.GetComponents<AudioSource>(), s => s.loop));
         Assert.True(Bgm().isPlaying);
+        MusicManager.Instance.StopBG("bgm");
+        Assert.True(MusicManager.Instance.PlayBG("bgm"));
+        Assert.True(Bgm().isPlaying);
     }
 }
 

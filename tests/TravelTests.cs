@@ -94,7 +94,7 @@ public class TravelTests
         for (MsgWrapper msg = OutdoorModel.GetEvent(); msg != null; msg = OutdoorModel.GetEvent())
             Assert.NotEqual(AsynEventType.eg_GetOut, msg.evt);
 
-        // out with no trip packed (as ToTravel leaves it when no postcard comes): it stays out while the desk has no food
+        // out with no trip packed: it stays out while the desk has no food
         Data.playerStatus = PlayerStatus.Travel;
         TimeLine.Instance.CheckNow(now + TimeUtil.MinToMs(2 * 24 * 60));
         Assert.True(IndoorModel.IsRunawayHome());

@@ -150,6 +150,7 @@ public class UiPartsTests
             Assert.Equal(i == 4, Shown(Prize + "tab_btns/" + i + "/press"));
             Assert.Equal(i != 4, Shown(Prize + "tab_btns/" + i + "/normal"));
         }
+        Assert.Equal("4", GameHarness.Find(Prize + "drag/head_root").GetComponent<TabGroup>().nowTabName);
         Bounds prizes = NGUIMath.CalculateAbsoluteWidgetBounds(GameHarness.Find(Prize + "drag/grid").transform);
         Bounds fit = NGUIMath.CalculateAbsoluteWidgetBounds(bg);
         Assert.Equal(prizes.max.y, fit.max.y, 3);
@@ -197,6 +198,12 @@ public class UiPartsTests
         GameHarness.Frames(60);
         Assert.Equal(750f, view.transform.localPosition.x, 2);
         Assert.True(drag.IsReach());
+        // a later tap, no drag, leaves it where it is
+        drag.SetCanDrag(true);
+        view.SendMessage("OnPress", true);
+        view.SendMessage("OnPress", false);
+        GameHarness.Frames(60);
+        Assert.Equal(750f, view.transform.localPosition.x, 2);
 
         // a frog walking in three frames (0.2 s each, then 0.5 s on the first); a tab bar's marker; a sideways list
         UITexture frog = Make("frog", outdoor).AddComponent<UITexture>();
@@ -227,6 +234,16 @@ public class UiPartsTests
         Assert.Equal(new Vector3(300, 0, 0), mark.transform.localPosition);
         Assert.Equal(Vector3.one, mark.transform.localScale);
         Assert.Equal(Vector3.zero, list.transform.localPosition);
+
+        // a list of copies of its first child, cleared and filled again
+        Make("row", list.transform);
+        ObjInstantian rows = new ObjInstantian();
+        rows.Init(list.transform);
+        List<Transform> got = new List<Transform>();
+        rows.Instantiate(3, ref got);
+        rows.Clear();
+        Assert.Equal("row", rows.Add().name);
+        Assert.Equal(2, list.transform.childCount);
         Assert.Empty(UnityHost.Errors);
     }
 }

@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -31,6 +31,10 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return (T)Ppsdk.Invoke(methodName, args);
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -52,6 +52,7 @@ public class MusicManager : GlobalMonoSingleton<MusicManager>
         else
         {
             m_bgm.clip = LoadClip(name);
+            m_bgm.Play();
         }
         return m_bgm != null && m_bgm.clip != null;
     }

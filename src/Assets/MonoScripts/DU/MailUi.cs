@@ -193,6 +193,10 @@ public class MailUI : PopUIBase {
             MailModel.ColloctMail(index);
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(124), MessageBoxType.MB_Ok);
         }
+        else
+        {
+            GlobalMonoSingleton<WindowManager>.Instance.CloseWindow(WindowDef.MessageBoxUI);
+        }
 
         Refersh();
         m_scrollView.RestrictWithinBounds(true);

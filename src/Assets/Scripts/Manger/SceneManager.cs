@@ -61,6 +61,8 @@ public class SceneManager : GlobalMonoSingleton<SceneManager>
         else
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene(name);
+            m_asyncLoadScene = null;
+            StartCoroutine(SceneLoadOver());
         }
     }
 

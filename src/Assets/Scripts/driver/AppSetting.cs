@@ -66,7 +66,7 @@ public partial class AppSetting : GlobalMonoSingleton<AppSetting>
 		set { m_settingData.NeedGuide = value; }
 	}
 
-	public AppSetting()
+	void CalcScreenRatio()
 	{
 		ScreenRatio = 1.0f * Screen.width / Screen.height;
 		ResolutionRatio = DesignSize.x/DesignSize.y;
@@ -85,6 +85,7 @@ public partial class AppSetting : GlobalMonoSingleton<AppSetting>
 	protected override void Awake()
 	{		
 		base.Awake();
+		CalcScreenRatio();
 		//读取本地设置，没有存档时保存默认值
 		bool needData = DataSaveHelper.ReadData(ref m_settingData);
 		if (!needData) {

@@ -23,7 +23,7 @@ public class CaptrueCamera : GlobalMonoSingleton<CaptrueCamera>
 
     public Coroutine Snapshot(string name, Vector2 center, Vector2 size, ref string path)
     {
-        m_center = center;
+        m_center = center * AppSetting.Instance.NGUI2ScreenRatio;
 
         m_size = size * AppSetting.Instance.NGUI2ScreenRatio;
 

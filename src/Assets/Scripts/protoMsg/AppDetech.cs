@@ -62,6 +62,10 @@ public class AppDetech : MonoSingleton<AppDetech>
             {
                 QuitGame();
             }
+            iapmodule.Dispose();
+            modulemgr.Dispose();
+            ppsdkobj.Dispose();
+            ppsdkclass.Dispose();
         }
     }
 

@@ -291,13 +291,13 @@ public class GoodsFactory
                         {
                             Debug.LogErrorFormat("can't find card type = {0} dir = {1}'"
                                 ,posList[i].SCardType,posList[i].esDir);
-                            return;
+                            continue;
                         }
                         int rnd = RandomUtil.RandomInt(0, cardList.Count-1);
                         if (cardList.Count == 0)
                         {
                             Debug.Log("can't find card");
-                            return;
+                            continue;
                         }
                         posList[i].BgIndex = cardList[rnd];
                         //若是 梅花卡 再计算一个雪花图片
@@ -440,6 +440,7 @@ public class GoodsFactory
                 FriendId = 3;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.RainFriend3Tx.Count() - 1);
                 FriendImageIndex = cfg.RainFriend3Tx[ranImageIndex];
+                FriendImagePositionIndex = RandomUtil.RandomInt(0, cfg.ButtflyPsCount-1);
                 return;
             }
         }
@@ -464,6 +465,7 @@ public class GoodsFactory
                 FriendId = 3;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd3Tx.Count() - 1);
                 FriendImageIndex = cfg.NoRainFd3Tx[ranImageIndex];
+                FriendImagePositionIndex = RandomUtil.RandomInt(0, cfg.ButtflyPsCount-1);
                 return;
             }
         }

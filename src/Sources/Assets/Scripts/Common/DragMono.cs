@@ -41,6 +41,7 @@ public class DragMono : MonoBehaviour {
             Vector3 delta = new Vector3(m_dragDelte.x, m_dragDelte.y) * 10;
             Move(delta);
         }
+        m_dragDelte = Vector2.zero;
     }
 
     public void OnDrag(Vector2 delta) 

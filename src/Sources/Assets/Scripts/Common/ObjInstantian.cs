@@ -35,6 +35,11 @@ public class ObjInstantian  {
         {
             if (this.m_itemList[i] != null) 
             {
+                if (this.m_itemList[i].gameObject == this.m_tempObj)
+                {
+                    this.m_tempObj.SetActive(false);
+                    continue;
+                }
                 GameObject.DestroyImmediate(this.m_itemList[i].gameObject);
             }
         }

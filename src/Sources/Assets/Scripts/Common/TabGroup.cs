@@ -47,7 +47,7 @@ public class TabGroup : MonoBehaviour
             Transform tran = transform.GetChild(i);
             if (index == i)
             {
-                nowTabName = this.name;
+                nowTabName = tran.name;
                 tran.gameObject.SetActive(true);
                 target = tran;
                 continue;

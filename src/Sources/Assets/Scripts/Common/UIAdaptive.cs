@@ -7,6 +7,7 @@ public class UIAdaptive : MonoBehaviour {
     private bool m_fullWigth = false;
     [SerializeField]
     private bool m_fullHeight = false;
+    private Vector2 m_baseSize = Vector2.zero;
 
     public AdaptType adaptType 
     {
@@ -65,6 +66,8 @@ public class UIAdaptive : MonoBehaviour {
         UIWidget uiWidget = transform.ExComponet<UIWidget>();
         if (uiWidget == null)
             return;
+        if (m_baseSize == Vector2.zero)
+            m_baseSize = new Vector2(uiWidget.width, uiWidget.height);
 
         float scale = 1;
         bool bFullWidth = false;
@@ -88,8 +91,8 @@ public class UIAdaptive : MonoBehaviour {
                 
                 if (m_fullHeight && m_fullHeight == bFullHeight || m_fullWigth && m_fullWigth == bFullWidth)
                 {
-                    uiWidget.width = (int)(uiWidget.width * scale);
-                    uiWidget.height = (int)(uiWidget.height * scale);
+                    uiWidget.width = (int)(m_baseSize.x * scale);
+                    uiWidget.height = (int)(m_baseSize.y * scale);
                 }
                 break;
             case AdaptType.TopCenter:

@@ -15,7 +15,7 @@ public partial class LanguageModel
         }
         set 
         {
-            m_nowType = value;
+            LoadLanguage(value);
         }
     } 
 
