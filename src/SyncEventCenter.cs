@@ -20,7 +20,7 @@ public class SyncEventHelper : MonoSingleton<SyncEventHelper> {
 	{
 		lock (m_lock) 
 		{
-			if (m_eventQueue.Count > 0) 
+			while (m_eventQueue.Count > 0) 
 			{
 				m_eventQueue.Dequeue ().Invoke ();
 			}

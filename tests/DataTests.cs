@@ -175,6 +175,10 @@ public class JsonTests
         Assert.Equal(200, obj["code"].i);
         Assert.False(obj["orderId"].IsInt());
         Assert.Equal(12345678901L, obj["orderId"].L());
+        Assert.Equal(12345678901.0, obj["orderId"].D());
+        Assert.True(obj["code"].IsULong());
+        Assert.Equal(200UL, obj["code"].AsULong());
+        Assert.Equal(7UL, new JsonObject(JsonNode.NewUShort(7)).AsULong());
         Assert.Equal(0.5, obj["rate"].D());
         Assert.True(obj["ok"].B());
         Assert.Equal("a\"b\n", obj["msg"].Str());
@@ -193,6 +197,10 @@ public class JsonTests
         param.AddField("list", list);
         Assert.Equal("{\"id\":\"FROG100\",\"pid\":7,\"list\":[1.5,true]}", param.print());
         Assert.Equal(3, param.keys.size);
+        JsonObject copy = param.Copy();
+        copy.AddField("sign", "x");
+        copy.GetField("list").AddField(2);
+        Assert.Equal("{\"id\":\"FROG100\",\"pid\":7,\"list\":[1.5,true]}", param.print());
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -233,6 +241,11 @@ public class JsonTests
 
 public class DeepCopyTests
 {
+    class Trail
+    {
+        public Trail back;
+    }
+
     // Job 32: DeepCopy_S (BinaryFormatter: on .NET 10 the served package and the project switch) copies a repository
     // apart from the live one; DeepCopy copies a mail's coins as new coins with the same counts
     [Fact]
@@ -257,5 +270,15 @@ public class DeepCopyTests
         mailCopy.money.Count = 5;
         Assert.Equal(30, mail.money.Count);
         Assert.Null(DeepCopyUtil.DeepCopy(null));
+
+        // a list's items are private state behind an indexer; a back reference is copied once
+        Repository repoCopy = (Repository)live.DeepCopy();
+        Assert.Equal(JsonUtility.ToJson(live), JsonUtility.ToJson(repoCopy));
+        repoCopy.VoiceList.Clear();
+        Assert.NotEmpty(live.VoiceList);
+        Trail trail = new Trail();
+        trail.back = trail;
+        Trail trailCopy = (Trail)trail.DeepCopy();
+        Assert.Same(trailCopy, trailCopy.back);
     }
 }

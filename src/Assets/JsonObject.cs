@@ -339,6 +339,7 @@ public class JsonObject
 
 	public void MergeFrom(string str)
 	{
+		m_keys = null;
 		if (str == null) {
 			m_tiny_node = JsonNode.NewNull ();
 			return;
@@ -589,7 +590,25 @@ public class JsonObject
 		if (m_tiny_node == null)
 			return null;
 
-		return new JsonObject(m_tiny_node);
+		return new JsonObject(CopyNode(m_tiny_node));
+	}
+
+	static JsonNode CopyNode(JsonNode node)
+	{
+		JsonNode copy = node;
+		if (node.IsArray())
+		{
+			copy = JsonNode.NewArray();
+			foreach (JsonNode item in (List<JsonNode>)node)
+				((List<JsonNode>)copy).Add(CopyNode(item));
+		}
+		else if (node.IsTable())
+		{
+			copy = JsonNode.NewTable();
+			foreach (var pair in (Dictionary<string, JsonNode>)node)
+				copy[pair.Key] = CopyNode(pair.Value);
+		}
+		return copy;
 	}
 
 	JsonObject GetListAt(int index)

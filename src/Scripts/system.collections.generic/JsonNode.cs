@@ -207,6 +207,7 @@ namespace TinyJSON
             protected override float AsFloat() { return (float)i; }
             protected override double AsDouble() { return (double)i; }
             protected override long AsLong() { return (long)i; }
+            protected override ulong AsULong() { return (ulong)i; }
         }
 
         protected class IntNode : JsonNode
@@ -225,6 +226,7 @@ namespace TinyJSON
             protected override float AsFloat() { return (float)i; }
             protected override double AsDouble() { return (double)i; }
             protected override long AsLong() { return (long)i; }
+            protected override ulong AsULong() { if (i >= 0) return (ulong)i; else throw new InvalidCastException(); }
         }
 
         protected class UIntNode : JsonNode
@@ -243,6 +245,7 @@ namespace TinyJSON
             protected override long AsLong() { return (long)u; }
             protected override ulong AsULong() { return (ulong)u; }
             protected override float AsFloat() { return (float)u; }
+            protected override double AsDouble() { return (double)u; }
         }
 
         // We loose precision when we implicitly convert here: a float
@@ -290,6 +293,7 @@ namespace TinyJSON
             public override bool IsLong() { return true; }
             protected override long AsLong() { return l; }
             protected override float AsFloat() { return (float)l; }
+            protected override double AsDouble() { return (double)l; }
         }
 
         protected class ULongNode : JsonNode
@@ -304,6 +308,7 @@ namespace TinyJSON
             protected override long AsLong() { if (ul <= Int64.MaxValue) return (long)ul; else throw new InvalidCastException(); }
             protected override ulong AsULong() { return ul; }
             protected override float AsFloat() { return (float)ul; }
+            protected override double AsDouble() { return (double)ul; }
         }
 
         protected class StringNode : JsonNode

@@ -120,7 +120,7 @@ public static class EventCenter {
 
             }
         }
-        else { }
+        else { eventDic.Add(eventType, null); }
     }
 
     private static void OnListenerRemoved(EventDef eventType)

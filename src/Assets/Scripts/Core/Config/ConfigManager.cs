@@ -141,7 +141,7 @@ public class ConfigManager
 				var val = System.Convert.ChangeType (data [i], fds [i].FieldType);
 				fds [i].SetValue (o, val);
 			} catch (System.Exception) {
-				Debug.LogErrorFormat("[{0}]ConvertType to {1}  Error {2}", type, fds [i].FieldType, data [i]);
+				Debug.LogErrorFormat("[{0}]ConvertType to {1}  Error {2}", type, fds [i].FieldType, i < data.Count ? data [i] : null);
 
 				return null;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -12,8 +13,9 @@ public static class DeepCopyUtil
     /// 深拷贝扩展方法
     /// </summary>
     /// <param name="obj"></param>
+    /// <param name="copies">已拷贝的对象和它的拷贝，回指的对象用同一个拷贝</param>
     /// <returns></returns>
-    public static object DeepCopy(this object obj)
+    public static object DeepCopy(this object obj, Dictionary<object, object> copies = null)
     {
         if (obj == null)
             return null;
@@ -24,9 +26,17 @@ public static class DeepCopyUtil
             retval = obj;
         else
         {
-
-            retval = System.Activator.CreateInstance(type);
-            MemberInfo[] members = obj.GetType().GetMembers();
+            if (copies == null)
+                copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            else if (copies.TryGetValue(obj, out retval))
+                return retval;
+            // 没有无参构造的对象（如字典的比较器）不经构造创建，它的字段下面全部拷贝
+            retval = type.GetConstructor(Type.EmptyTypes) != null ? System.Activator.CreateInstance(type) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            copies[obj] = retval;
+            // 本类和各级父类的成员，私有字段也拷贝
+            List<MemberInfo> members = new List<MemberInfo>();
+            for (Type t = type; t != null; t = t.BaseType)
+                members.AddRange(t.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
             foreach (var member in members)
             {
                 if (member.MemberType == MemberTypes.Field)
@@ -39,14 +49,14 @@ public static class DeepCopyUtil
                     }
                     else
                     {
-                        field.SetValue(retval, DeepCopy(fieldValue));
+                        field.SetValue(retval, DeepCopy(fieldValue, copies));
                     }
                 }
                 else if (member.MemberType == MemberTypes.Property)
                 {
                     PropertyInfo myProperty = (PropertyInfo)member;
                     MethodInfo info = myProperty.GetSetMethod(false);
-                    if (info != null)
+                    if (info != null && myProperty.GetIndexParameters().Length == 0)
                     {
                         object propertyValue = myProperty.GetValue(obj, null);
                         if (propertyValue is ICloneable)
@@ -55,7 +65,7 @@ public static class DeepCopyUtil
                         }
                         else
                         {
-                            myProperty.SetValue(retval, DeepCopy(propertyValue), null);
+                            myProperty.SetValue(retval, DeepCopy(propertyValue, copies), null);
                         }
                     }
 
