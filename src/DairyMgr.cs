@@ -20,7 +20,7 @@ public class DairyMgr : MonoSingleton<DairyMgr>
     void Awake()
     {
         m_movePanel.OnPageChangeEvent = new System.Action<int>(this.OnPageChange);
-        m_dragMovePage = m_movePanel.transform.ExComponet<DragMovePage>();
+        m_dragMovePage = m_movePanel.transform.ExComponent<DragMovePage>();
         m_items = new List<Transform>();
     }
 
@@ -34,7 +34,7 @@ public class DairyMgr : MonoSingleton<DairyMgr>
         GlobalMonoSingleton<SceneManager>.Instance.LoadLastScene();
     }
 
-    public void OpenDetial(int index)
+    public void OpenDetail(int index)
     {
         DairyDetailUI ui = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow(WindowDef.DairyDetailUI) as DairyDetailUI;
         ui.Refresh(index);
@@ -92,7 +92,7 @@ public class DairyMgr : MonoSingleton<DairyMgr>
     void SetItemValue(Transform trans, DairyItem data, int index)
     {
         trans.name = index.ToString();
-        trans.ExComponet<OnClickHandle>().OnClickEvent = this.ItemClickEvent;
+        trans.ExComponent<OnClickHandle>().OnClickEvent = this.ItemClickEvent;
         trans.ExChild("select_bg").gameObject.SetActive(false);
     }
     
@@ -108,7 +108,7 @@ public class DairyMgr : MonoSingleton<DairyMgr>
             RefreshBtnActive();
         }else{
             int index = int.Parse(trans.name);
-            OpenDetial(index);
+            OpenDetail(index);
             GlobalMonoSingleton<MusicManager>.Instance.PlaySE("double_click");
         }
     }

@@ -9,7 +9,7 @@ public class DragItemMono : MonoBehaviour
 	{
 		if(m_dragMono == null)
 		{
-			m_dragMono = transform.ExParentComponet < DragMono >();
+			m_dragMono = transform.ExParentComponent < DragMono >();
 		}
 	}
 

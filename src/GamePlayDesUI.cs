@@ -24,8 +24,8 @@ public class GamePlayDesUI : PopUIBase
         {
             Transform trans = m_modelRoot.GetChild(i);
             trans.ExChild("detail").gameObject.SetActive(false);
-            trans.ExComponet<OnClickHandle>().OnClickEvent = ItemBtn;
-            trans.ExComponet<BtnUpDownTab>().SetStatus(BtnUpDownType.Up);
+            trans.ExComponent<OnClickHandle>().OnClickEvent = ItemBtn;
+            trans.ExComponent<BtnUpDownTab>().SetStatus(BtnUpDownType.Up);
         }
         Refresh();
     }
@@ -45,14 +45,14 @@ public class GamePlayDesUI : PopUIBase
 
     public void Refresh()
     {
-        List<BlockAline> alines = transform.ExAllComponet<BlockAline>();
+        List<BlockAline> alines = transform.ExAllComponent<BlockAline>();
         for (int i = 0, imax = alines.Count; i < imax; i++)
         {
             BlockAline line = alines[i];
             line.Refresh();
         }
 
-        List<ContentResizeBg> bgs = transform.ExAllComponet<ContentResizeBg>();
+        List<ContentResizeBg> bgs = transform.ExAllComponent<ContentResizeBg>();
         for (int i = 0, imax = bgs.Count; i < imax; i++)
         {
             ContentResizeBg bg = bgs[i];

@@ -312,7 +312,7 @@ public class GuideUI : PopUIBase
 
     public void OnFoodBtn()
     {
-        ShopModel.BugGoods(100019);
+        ShopModel.BuyGoods(100019);
         GlobalMonoSingleton<GuideManager>.Instance.NextStep();
     }
 

@@ -22,11 +22,11 @@ public class IndoorMgr :  MonoSingleton<IndoorMgr>
 
     public void Refresh()
     {
-        RefershRole();
+        RefreshRole();
         RefreshPutFoodNotice();
     }
 
-    public void RefershRole()
+    public void RefreshRole()
     {
         PlayerStatus status = IndoorModel.GetRoleStatus();
         if(status == PlayerStatus.None || status == PlayerStatus.Travel)

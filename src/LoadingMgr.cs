@@ -24,7 +24,7 @@ public class LoadingMgr : MonoSingleton<LoadingMgr>
     {
         m_gamePlayTips.ExSetLocalLabel(GamePlayTipsModel.RandomTips());
 
-        List<LocalizationLabel> list = transform.ExAllComponet<LocalizationLabel>();
+        List<LocalizationLabel> list = transform.ExAllComponent<LocalizationLabel>();
         for(int i = 0, max = list.Count;i < max; ++i)
         {
             list[i].Refresh();

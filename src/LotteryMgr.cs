@@ -41,7 +41,7 @@ public class LotteryMgr : MonoSingleton<LotteryMgr>
 
         LotteryModel.DoLottery(ref id,ref type);
         DoingLotteryUI ui1 = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow(WindowDef.DoingLotteryUI) as DoingLotteryUI;
-        ui1.Refersh(id,(int)type);
+        ui1.Refresh(id,(int)type);
     }
     
     public void LotteryDetailBtn()

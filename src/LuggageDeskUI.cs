@@ -70,7 +70,7 @@ public class LuggageDeskUI : PopUIBase
     {
         TabLock(false);
         RefreshLuggage();
-        RefershDesk();
+        RefreshDesk();
         RefreshLuggageLock();
     }
 
@@ -84,7 +84,7 @@ public class LuggageDeskUI : PopUIBase
         }
     }
 
-    public void RefershDesk()
+    public void RefreshDesk()
     {
         DeskData data = LuggageDeskModel.GetDeskItem();
         int len = m_desks.Count;
@@ -99,7 +99,7 @@ public class LuggageDeskUI : PopUIBase
         int len = m_luggages.Count;
         for (int i = 0; i < len; i++)
         {
-          m_luggages[i].ExComponet<BoxCollider>().enabled = !LuggageDeskModel.IsLuggageLock();
+          m_luggages[i].ExComponent<BoxCollider>().enabled = !LuggageDeskModel.IsLuggageLock();
           m_luggages[i].ExTexture().color = LuggageDeskModel.IsLuggageLock() ? Color.gray : Color.white;
         }
 
@@ -305,7 +305,7 @@ public class LuggageDeskUI : PopUIBase
         messageBoxUI.OnOkEvent = delegate()
         {
             LuggageDeskModel.ClearDesk();
-            RefershDesk();
+            RefreshDesk();
         };
     }
 

@@ -28,7 +28,7 @@ public class MailUI : PopUIBase {
     public override void Open(System.Collections.Hashtable param = null)
     {
         base.Open(param);
-        Refersh();
+        Refresh();
     }
 
     public override void Close()
@@ -36,7 +36,7 @@ public class MailUI : PopUIBase {
         base.Close();
     }
 
-    public void Refersh()
+    public void Refresh()
     {
         List<MailInfo> names = MailModel.GetMail();
         m_objIns.Instantiate(names.Count, ref m_items);
@@ -45,11 +45,11 @@ public class MailUI : PopUIBase {
         for (int i = 0; i < len; i++)
         {
             Transform till = m_items[i];
-            SetImteValue(till, names[i], i);
+            SetItemValue(till, names[i], i);
         }
     }
 
-    public void SetImteValue(Transform trans, MailInfo data, int i)
+    public void SetItemValue(Transform trans, MailInfo data, int i)
     {
         trans.name = i.ToString();
         OnClickHandle handle =
@@ -149,11 +149,11 @@ public class MailUI : PopUIBase {
         }
         else
         {
-            MailModel.ColloctMail(index);
+            MailModel.CollectMail(index);
 
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(124), MessageBoxType.MB_Ok);
 
-            Refersh();
+            Refresh();
             m_scrollView.RestrictWithinBounds(true);
         }
     }
@@ -166,7 +166,7 @@ public class MailUI : PopUIBase {
 
         if (rlt == AdsRlt.Succ)
         {
-            MailModel.ColloctMail(index);
+            MailModel.CollectMail(index);
 
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(124), MessageBoxType.MB_Ok);
         }
@@ -179,7 +179,7 @@ public class MailUI : PopUIBase {
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(165), MessageBoxType.MB_Ok);
         }
 
-        Refersh();
+        Refresh();
         m_scrollView.RestrictWithinBounds(true);
     }
 
@@ -190,7 +190,7 @@ public class MailUI : PopUIBase {
            GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<MessageBoxUI>(WindowDef.MessageBoxUI);
         if (rlt == CommentsRlt.Succ)
         {
-            MailModel.ColloctMail(index);
+            MailModel.CollectMail(index);
             messageBoxUI.Refresh(string.Empty, LanguageModel.GetLabel(124), MessageBoxType.MB_Ok);
         }
         else
@@ -198,7 +198,7 @@ public class MailUI : PopUIBase {
             GlobalMonoSingleton<WindowManager>.Instance.CloseWindow(WindowDef.MessageBoxUI);
         }
 
-        Refersh();
+        Refresh();
         m_scrollView.RestrictWithinBounds(true);
         
     }

@@ -35,7 +35,7 @@ public class FlowerItem : MonoBehaviour
     {
         GlobalMonoSingleton<MusicManager>.Instance.PlaySE("have_flower");
         transform.ExPlayUITween();
-        this.transform.ExComponet<BoxCollider>().enabled = false;
+        this.transform.ExComponent<BoxCollider>().enabled = false;
 
         this.transform.localScale = new Vector3(0.8f,0.8f);
 
@@ -120,8 +120,8 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
             Transform trans = m_flowerRoot.GetChild(info.Index);
             trans.gameObject.SetActive(true);
             trans.name = info.Index.ToString();
-            trans.ExComponet<TabGroup>().SetTab((info.bLuck == true)?1:0);
-            trans.ExComponet<BoxCollider>().enabled = true;
+            trans.ExComponent<TabGroup>().SetTab((info.bLuck == true)?1:0);
+            trans.ExComponent<BoxCollider>().enabled = true;
         }
     }
 
@@ -181,14 +181,14 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
         case AsynEventType.eg_FriendCome:
             // 小王子来找你玩
             tips.SetTipsType(TipsType.FriendCome);
-            tips.RefreshFreiendName(msg.FriendId);
+            tips.RefreshFriendName(msg.FriendId);
             break;
             
         case AsynEventType.eg_FriendLeave:
 
             // 小王子回家了
             tips.SetTipsType(TipsType.FriendLeave);
-            tips.RefreshFreiendName(msg.FriendId);
+            tips.RefreshFriendName(msg.FriendId);
             break;
         case AsynEventType.eg_GainTitle:
             // 解锁头衔
@@ -198,7 +198,7 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
         case AsynEventType.eg_GainMoneyTicket:
             // 获得金钱 或者 邮票
             tips.SetTipsType(TipsType.GainMonetyTicket);
-            tips.SetGinMoneyTicket(msg.MoneyCount,msg.TicketCount);
+            tips.SetGainMoneyTicket(msg.MoneyCount,msg.TicketCount);
             break;
         case AsynEventType.eg_GainPostCard:
             tips.SetTipsType(TipsType.Phtot);

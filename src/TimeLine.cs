@@ -76,7 +76,7 @@ public class TimeLine : Singleton<TimeLine>
 			} 
 			else 
 			{
-				HomeChangeStatues (currentTimeStamp);
+				HomeChangeStatus (currentTimeStamp);
 			}
 		}
 	}
@@ -479,7 +479,7 @@ public class TimeLine : Singleton<TimeLine>
 	}
 
 	// 在家状态变化逻辑
-	private void HomeChangeStatues(long currentTimeState)
+	private void HomeChangeStatus(long currentTimeState)
 	{
 		long hCTime = TimeUtil.GetHomeCgTime ();
 		if (currentTimeState > PlayerData.Instance.timeData.AtHomeTimeStamp + hCTime) 

@@ -47,7 +47,7 @@ public class ConfigTableTests
         Assert.Single(UnityHost.Errors);
     }
 
-    // a cell that does not convert gives no row (ConventListString2Type logs and gives null); a table with no file none
+    // a cell that does not convert gives no row (ConvertListString2Type logs and gives null); a table with no file none
     [Fact]
     public void ABadCellOrAMissingTableGivesNoRow()
     {
@@ -55,7 +55,7 @@ public class ConfigTableTests
         ConfigManager.Init();
         try
         {
-            string csv = DesHelper.Encode("{index}1\n1,1000001\n2,oops", DesHelper.CLientDesKey);
+            string csv = DesHelper.Encode("{index}1\n1,1000001\n2,oops", DesHelper.ClientDesKey);
             typeof(ConfigManager).GetMethod("AddConfig", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { csv, "Title", true });
             Assert.Equal(1000001, GameConfig.Title(1, 1).NameLb);

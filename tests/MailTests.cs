@@ -139,7 +139,7 @@ public class MailTests
         GameHarness.Frames(1);
         Assert.Equal(MoneyModel.GetMoney().ToString(), bar.GetComponent<UILabel>().text);
 
-        MoneyModel.AddMoeney(500);
+        MoneyModel.AddMoney(500);
         MoneyModel.AddTicket(7);
         GameHarness.Frames(1);
         Assert.NotEqual(MoneyModel.GetMoney().ToString(), bar.GetComponent<UILabel>().text);

@@ -204,7 +204,7 @@ public class OutdoorTests
         Assert.False(OutdoorModel.VisitFriend());
         Assert.True(money > MoneyModel.GetMoney());
         while (PlayerData.Instance.MailList.Count > mails)
-            Assert.Equal(MailType.Friend, MailModel.ColloctMail(mails));
+            Assert.Equal(MailType.Friend, MailModel.CollectMail(mails));
         Assert.Equal(money, MoneyModel.GetMoney());
         Assert.Equal(tickets, MoneyModel.GetTicket());
         Assert.Equal(1, PlayerData.Instance.repository.FindGoods(GameConfig.Common(1, 1).LuckGrassGid).Count);

@@ -64,7 +64,7 @@ public class UiPartsTests
         Assert.False(WindowManager.Instance.IsWindowOpen(WindowDef.MailUI));
         GameHarness.Tap("UI Root/Outdoor", "MailBtn");
         Assert.Same(mail, WindowManager.Instance.GetWindow(WindowDef.MailUI));
-        WindowManager.Instance.DestoryWindow(WindowDef.MailUI);
+        WindowManager.Instance.DestroyWindow(WindowDef.MailUI);
         GameHarness.Frames(1);
         GameHarness.Tap("UI Root/Outdoor", "MailBtn");
         Assert.NotSame(mail, WindowManager.Instance.GetWindow(WindowDef.MailUI));

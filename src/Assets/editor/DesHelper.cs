@@ -11,7 +11,7 @@ public class DesHelper
     /// <summary>
     /// 客户端密钥
     /// </summary>
-    public static string CLientDesKey = "CHANGEME";
+    public static string ClientDesKey = "CHANGEME";
 
     /// <summary>
     /// 加密数据

@@ -139,7 +139,7 @@ public static class EventCenter {
     /// </summary>
     /// <param name="eventType">Event type.</param>
     /// <param name="handler">Handler.</param>
-    public static void AddListner(EventDef eventType, Callback handler)
+    public static void AddListener(EventDef eventType, Callback handler)
     {
         OnListenerAdding(eventType, handler);
         eventDic[eventType] = (Callback)eventDic[eventType] + handler;
@@ -150,7 +150,7 @@ public static class EventCenter {
     /// <typeparam name="T"></typeparam>
     /// <param name="eventType"></param>
     /// <param name="handler"></param>
-    public static void AddListner<T>(EventDef eventType, Callback<T> handler)
+    public static void AddListener<T>(EventDef eventType, Callback<T> handler)
     {
         OnListenerAdding(eventType, handler);
         eventDic[eventType] = (Callback<T>)eventDic[eventType] + handler;
@@ -163,7 +163,7 @@ public static class EventCenter {
     /// <typeparam name="U"></typeparam>
     /// <param name="eventType"></param>
     /// <param name="handler"></param>
-    public static void AddListner<T, U>(EventDef eventType, Callback<T, U> handler)
+    public static void AddListener<T, U>(EventDef eventType, Callback<T, U> handler)
     {
         OnListenerAdding(eventType, handler);
         eventDic[eventType] = (Callback<T, U>)eventDic[eventType] + handler;
@@ -177,7 +177,7 @@ public static class EventCenter {
     /// <typeparam name="V"></typeparam>
     /// <param name="eventType"></param>
     /// <param name="handler"></param>
-    public static void AddListner<T, U, V>(EventDef eventType, Callback<T, U, V> handler)
+    public static void AddListener<T, U, V>(EventDef eventType, Callback<T, U, V> handler)
     {
         OnListenerAdding(eventType, handler);
         eventDic[eventType] = (Callback<T, U, V>)eventDic[eventType] + handler;
@@ -186,7 +186,7 @@ public static class EventCenter {
     /// <summary>
     /// 添加事件处理,带有4个参数
     /// </summary>
-    public static void AddListner<T, U, V, X>(EventDef eventType, Callback<T, U, V, X> handler)
+    public static void AddListener<T, U, V, X>(EventDef eventType, Callback<T, U, V, X> handler)
     {
         OnListenerAdding(eventType, handler);
         eventDic[eventType] = (Callback<T, U, V, X>)eventDic[eventType] + handler;
@@ -200,7 +200,7 @@ public static class EventCenter {
     /// </summary>
     /// <param name="eventType"></param>
     /// <param name="handler"></param>
-    public static void RemoveListner(EventDef eventType, Callback handler)
+    public static void RemoveListener(EventDef eventType, Callback handler)
     {
         OnListenerRemoving(eventType, handler);
         eventDic[eventType] = (Callback)eventDic[eventType] - handler;
@@ -209,7 +209,7 @@ public static class EventCenter {
     /// <summary>
     /// 移除相关事件处理,带有一个参数
     /// </summary>
-    public static void RemoveListner<T>(EventDef eventType, Callback<T> handler)
+    public static void RemoveListener<T>(EventDef eventType, Callback<T> handler)
     {
         OnListenerRemoving(eventType, handler);
         eventDic[eventType] = (Callback<T>)eventDic[eventType] - handler;
@@ -218,7 +218,7 @@ public static class EventCenter {
     /// <summary>
     /// 移除相关事件处理,带有2个参数
     /// </summary>
-    public static void RemoveListner<T, U>(EventDef eventType, Callback<T, U> handler)
+    public static void RemoveListener<T, U>(EventDef eventType, Callback<T, U> handler)
     {
         OnListenerRemoving(eventType, handler);
         eventDic[eventType] = (Callback<T, U>)eventDic[eventType] - handler;
@@ -228,7 +228,7 @@ public static class EventCenter {
     /// <summary>
     /// 移除相关事件处理,带有3个参数
     /// </summary>
-    public static void RemoveListner<T, U, V>(EventDef eventType, Callback<T, U, V> handler)
+    public static void RemoveListener<T, U, V>(EventDef eventType, Callback<T, U, V> handler)
     {
         OnListenerRemoving(eventType, handler);
         eventDic[eventType] = (Callback<T, U, V>)eventDic[eventType] - handler;
@@ -237,7 +237,7 @@ public static class EventCenter {
     /// <summary>
     /// 移除相关事件处理,带有4个参数
     /// </summary>
-    public static void RemoveListner<T, U, V, X>(EventDef eventType, Callback<T, U, V, X> handler)
+    public static void RemoveListener<T, U, V, X>(EventDef eventType, Callback<T, U, V, X> handler)
     {
         OnListenerRemoving(eventType, handler);
         eventDic[eventType] = (Callback<T, U, V, X>)eventDic[eventType] - handler;

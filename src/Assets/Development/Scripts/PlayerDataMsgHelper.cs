@@ -79,28 +79,28 @@ public class PlayerDataMsgHelper : Singleton<PlayerDataMsgHelper>
 
     void AddListener()
     {
-        EventCenter.AddListner(EventDef.eMsg_Time_Outdoor, Evt_Outdoor);
-        EventCenter.AddListner(EventDef.eMsg_Time_Indoor, Evt_Indoor);
+        EventCenter.AddListener(EventDef.eMsg_Time_Outdoor, Evt_Outdoor);
+        EventCenter.AddListener(EventDef.eMsg_Time_Indoor, Evt_Indoor);
 
-        EventCenter.AddListner<List<Specialty>, List<Treasure>>(EventDef.eMsg_GainTreasueAndSpecial, Evt_GainTreasueAndSpecial);
-        EventCenter.AddListner<int, int>(EventDef.eMsg_GainMoneyAndTicket, Evt_GainMoneyAndTicket);
+        EventCenter.AddListener<List<Specialty>, List<Treasure>>(EventDef.eMsg_GainTreasueAndSpecial, Evt_GainTreasueAndSpecial);
+        EventCenter.AddListener<int, int>(EventDef.eMsg_GainMoneyAndTicket, Evt_GainMoneyAndTicket);
 
-        EventCenter.AddListner<List<Postcard>>(EventDef.eMsg_GainPostcard, Evt_GainPostcard);
+        EventCenter.AddListener<List<Postcard>>(EventDef.eMsg_GainPostcard, Evt_GainPostcard);
 
-        EventCenter.AddListner<int>(EventDef.eMsg_FriendLeave, Evt_FriendLeave);
-        EventCenter.AddListner<int>(EventDef.eMsg_FriendVisit, Evt_FriendVisit);
+        EventCenter.AddListener<int>(EventDef.eMsg_FriendLeave, Evt_FriendLeave);
+        EventCenter.AddListener<int>(EventDef.eMsg_FriendVisit, Evt_FriendVisit);
 
-        EventCenter.AddListner<Voice>(EventDef.eMsg_GainVoice, Evt_GainVoice);
-        EventCenter.AddListner<Dairy>(EventDef.eMsg_GainDairy, Evt_GainDairy);
+        EventCenter.AddListener<Voice>(EventDef.eMsg_GainVoice, Evt_GainVoice);
+        EventCenter.AddListener<Dairy>(EventDef.eMsg_GainDairy, Evt_GainDairy);
 
-        EventCenter.AddListner<int>(EventDef.eMsg_GainTitle, Evt_GainTitle);
+        EventCenter.AddListener<int>(EventDef.eMsg_GainTitle, Evt_GainTitle);
 
     }
 
     /// <summary>
     /// 消息出队
     /// </summary>
-    public MsgWrapper GetQueue()
+    public MsgWrapper Dequeue()
     {
         if (EventQueue.Count == 0)
         {

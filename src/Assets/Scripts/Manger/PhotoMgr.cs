@@ -23,7 +23,7 @@ public class PhotoMgr : MonoSingleton<PhotoMgr>
     private void Awake()
     {
         m_movePanel.OnPageChangeEvent = OnPageChange;
-        m_dragMovePage = m_movePanel.transform.ExComponet<DragMovePage>();
+        m_dragMovePage = m_movePanel.transform.ExComponent<DragMovePage>();
         m_items = new List<Transform>();
     }
 
@@ -37,7 +37,7 @@ public class PhotoMgr : MonoSingleton<PhotoMgr>
         SceneManager.Instance.LoadLastScene();
     }
 
-    public void OpenDetial(int index)
+    public void OpenDetail(int index)
     {
         PhotoDetailUI ui = WindowManager.Instance.OpenWindow(WindowDef.PhotoDetailUI) as PhotoDetailUI;
         ui.Refresh(index);
@@ -91,7 +91,7 @@ public class PhotoMgr : MonoSingleton<PhotoMgr>
     private void SetItemValue(Transform trans, GameObject data,int index)
     {
         trans.name = index.ToString();
-        trans.ExComponet<OnClickHandle>().OnClickEvent = ItemClickEvent;
+        trans.ExComponent<OnClickHandle>().OnClickEvent = ItemClickEvent;
         trans.ExChild("select_bg").gameObject.SetActive(false);
         Transform _root = trans.ExChild("photo_root");
         for (int i = _root.childCount - 1; i >= 0; i--)
@@ -119,7 +119,7 @@ public class PhotoMgr : MonoSingleton<PhotoMgr>
         else
         {
             int index = int.Parse(trans.name);
-            OpenDetial(index);
+            OpenDetail(index);
             MusicManager.Instance.PlaySE("double_click");
         }
     }

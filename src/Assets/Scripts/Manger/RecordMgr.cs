@@ -14,7 +14,7 @@ public class RecordMgr : MonoSingleton<RecordMgr>
 
     private void Awake()
     {
-        m_grid =  m_scrollView.transform.ExComponet<UIGrid>();
+        m_grid =  m_scrollView.transform.ExComponent<UIGrid>();
         m_objInstantian = new ObjInstantian();
         m_objInstantian.Init(m_grid.transform);
         m_items = new List<Transform>();
@@ -76,7 +76,7 @@ public class RecordMgr : MonoSingleton<RecordMgr>
     {
         MusicManager.Instance.PlaySE("click");
         int id = int.Parse(trans.name) + 1;
-        OpenDetial(id);
+        OpenDetail(id);
     }
 
     public void Close()
@@ -84,10 +84,10 @@ public class RecordMgr : MonoSingleton<RecordMgr>
         SceneManager.Instance.LoadLastScene();
     }
 
-    public void OpenDetial(int index)
+    public void OpenDetail(int index)
     {
         RecordDetailUI ui = WindowManager.Instance.OpenWindow(WindowDef.RecordDetailUI) as RecordDetailUI;
-        RecordItemDetail detail = RecordModel.GetDeatilByIndex(index, m_tabType);
+        RecordItemDetail detail = RecordModel.GetDetailByIndex(index, m_tabType);
         ui.Refresh(detail);
     }
 

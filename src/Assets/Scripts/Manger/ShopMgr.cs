@@ -16,7 +16,7 @@ public class ShopMgr : MonoSingleton<ShopMgr>
     private void Awake()
     {
         m_movePanel.OnPageChangeEvent = OnPageChange;
-        m_dragMovePage = m_movePanel.transform.ExComponet<DragMovePage>();
+        m_dragMovePage = m_movePanel.transform.ExComponent<DragMovePage>();
         m_items = new List<Transform>();
     }
 
@@ -42,19 +42,19 @@ public class ShopMgr : MonoSingleton<ShopMgr>
     private void SetItemValue(Transform trans, ShopItem data, int index)
     {
         trans.name = data.Gid.ToString();
-        trans.ExComponet<OnClickHandle>().OnClickEvent = ItemClickEvent;
+        trans.ExComponent<OnClickHandle>().OnClickEvent = ItemClickEvent;
         trans.ExChild("select_bg").gameObject.SetActive(false);
         trans.ExSetIcon(data.Gid);
-        trans.ExComponet<TabGroup>().SetTab(index % 4);
+        trans.ExComponent<TabGroup>().SetTab(index % 4);
         trans.ExChild("name_des").ExSetLocalLabel(data.NameId);
         if (data.bCanBy)
         {
-            Transform _price = trans.ExChild("price_root").ExComponet<TabGroup>().SetTab("have");
+            Transform _price = trans.ExChild("price_root").ExComponent<TabGroup>().SetTab("have");
             _price.ExSetLabel(data.Price.ToString());
         }
         else
         {
-            trans.ExChild("price_root").ExComponet<TabGroup>().SetTab("no_have");
+            trans.ExChild("price_root").ExComponent<TabGroup>().SetTab("no_have");
         }
    
     }
@@ -138,7 +138,7 @@ public class ShopMgr : MonoSingleton<ShopMgr>
         int gid = int.Parse(m_nowSelect.name);
         int price = 0;
         ShopItem item = ShopModel.GetGoodsByGid(gid);
-        int result = ShopModel.CanBugGoods(gid, ref price);
+        int result = ShopModel.CanBuyGoods(gid, ref price);
         MessageBoxUI ui = WindowManager.Instance.OpenWindow(WindowDef.MessageBoxUI) as MessageBoxUI;
         if (result == 0)
         {
@@ -171,7 +171,7 @@ public class ShopMgr : MonoSingleton<ShopMgr>
     public void BuyGoods()
     {
         int gid = int.Parse(m_nowSelect.name);
-        ShopModel.BugGoods(gid);
+        ShopModel.BuyGoods(gid);
         ShopItem item = ShopModel.GetGoodsByGid(gid);
         int index = ShopModel.GetShopGoodsItem().IndexOf(item);
         SetItemValue(m_nowSelect, item, index);

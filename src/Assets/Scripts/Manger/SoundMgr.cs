@@ -57,7 +57,7 @@ public class SoundMgr : MonoSingleton<SoundMgr>
         int typeId = int.Parse(trans.name);
         int id = typeId / 10;
         SoundType type = (SoundType)(typeId % 10);
-        OpenDetial(id, type);
+        OpenDetail(id, type);
     }
 
     public void Close()
@@ -65,7 +65,7 @@ public class SoundMgr : MonoSingleton<SoundMgr>
         SceneManager.Instance.LoadLastScene();
     }
 
-    public void OpenDetial(int id, SoundType type)
+    public void OpenDetail(int id, SoundType type)
     {
         SoundDetailUI ui = WindowManager.Instance.OpenWindow(WindowDef.SoundDetailUI) as SoundDetailUI;
         ui.Refresh(id, type);

@@ -28,12 +28,12 @@ public class DoingLotteryUI : PopUIBase
         PlayAnimation();
     }
     
-    public void Refersh(int gid,int lv)
+    public void Refresh(int gid,int lv)
     {
         m_lbGroup.SetTab(lv - 1);
         m_spGroup.SetTab(lv - 1);
         transform.ExChild("page2").ExSetIcon(gid);
-        transform.ExChild("page2").ExSetLocalLabelParam(LotteryModel.GetItemNameBuGid(gid));
+        transform.ExChild("page2").ExSetLocalLabelParam(LotteryModel.GetItemNameByGid(gid));
     }
 
     public void PlayAnimation()

@@ -39,7 +39,7 @@ public class GainTreasureSpUI : PopUIBase
             m_treasureRoot.ExTexture().color = treasure.IsComplete()? Color.white:Color.black;
             m_treasureRoot.ExSetIcon(treasure.mGid);
         }
-        UIGrid grid = m_spcailtyRoot.ExComponet<UIGrid>();
+        UIGrid grid = m_spcailtyRoot.ExComponent<UIGrid>();
         List<Transform> childList = grid.GetChildList();
         for (int i = 0, count = childList.Count; i < count; i++)
         {

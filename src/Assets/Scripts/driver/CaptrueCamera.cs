@@ -31,10 +31,10 @@ public class CaptrueCamera : GlobalMonoSingleton<CaptrueCamera>
 
 		path = m_path = spath + "/" + name + ".png";
 
-        return StartCoroutine(CaptrueToPNG());
+        return StartCoroutine(CaptureToPNG());
     }
 
-    private IEnumerator CaptrueToPNG()
+    private IEnumerator CaptureToPNG()
     {
         yield return new WaitForEndOfFrame();
 

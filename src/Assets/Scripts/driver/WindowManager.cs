@@ -89,7 +89,7 @@ public class WindowManager : GlobalMonoSingleton<WindowManager>
         winObj.SetActive(true);
 
         //按原有层级排序后重新分配层级
-        List<UIPanel> panels = Extension.ExAllComponet<UIPanel>(winObj.transform);
+        List<UIPanel> panels = Extension.ExAllComponent<UIPanel>(winObj.transform);
         panels.Sort((x, y) => x.depth.CompareTo(y.depth));
         if (m_topWindow.ContainsKey(windowType))
         {
@@ -139,7 +139,7 @@ public class WindowManager : GlobalMonoSingleton<WindowManager>
         return null;
     }
 
-    public void DestoryWindow(WindowDef windowType)
+    public void DestroyWindow(WindowDef windowType)
     {
         for (int i = 0; i < m_openWinList.Count; i++)
         {

@@ -38,7 +38,7 @@ public class ConfigManager
 		}
 		if (isEncode) {
 		
-			data = DesHelper.Decode (data, DesHelper.CLientDesKey);
+			data = DesHelper.Decode (data, DesHelper.ClientDesKey);
 		}
 		configItem item = CsvFileHelper.Parse2Config (data, fileName);
 		string key = "cfg_" + System.IO.Path.GetFileNameWithoutExtension (item.name);
@@ -62,7 +62,7 @@ public class ConfigManager
 		if (config.dataItem.ContainsKey (index) && config.dataItem [index].data.ContainsKey (key)) {
 
 			List<string> list = config.dataItem [index].data [key];
-			return ConventListString2Type (list, type);
+			return ConvertListString2Type (list, type);
 
 		}
 
@@ -112,7 +112,7 @@ public class ConfigManager
 
 
 
-	static object ConventListString2Type (List<string> data, System.Type type)
+	static object ConvertListString2Type (List<string> data, System.Type type)
 	{
 		object o = System.Activator.CreateInstance (type);
 		var fds = type.GetFields ();

@@ -744,7 +744,7 @@ public static class GoodsUtil
         //填充包里面的格子
         if (!Singleton<PlayerData>.Instance.package.HaveFood())
         {
-            var foodList = Singleton<PlayerData>.Instance.table.GetVaildGoodsListByType(GoodsType.Gs_Food);
+            var foodList = Singleton<PlayerData>.Instance.table.GetValidGoodsListByType(GoodsType.Gs_Food);
             if (foodList.Count == 0)
             {
                 return;
@@ -757,7 +757,7 @@ public static class GoodsUtil
         }
         if (!Singleton<PlayerData>.Instance.package.GoodsList[1].Valid())
         {
-            var amuletList = Singleton<PlayerData>.Instance.table.GetVaildGoodsListByType(GoodsType.Gs_Amulet);
+            var amuletList = Singleton<PlayerData>.Instance.table.GetValidGoodsListByType(GoodsType.Gs_Amulet);
             if (amuletList.Count != 0)
             {
                 int rd = RandomUtil.RandomInt(0, amuletList.Count - 1);
@@ -780,7 +780,7 @@ public static class GoodsUtil
         {
             if (!Singleton<PlayerData>.Instance.package.GoodsList[2 + i].Valid())
             {
-                var toolsList = Singleton<PlayerData>.Instance.table.GetVaildGoodsListByType(GoodsType.Gs_Tools);
+                var toolsList = Singleton<PlayerData>.Instance.table.GetValidGoodsListByType(GoodsType.Gs_Tools);
                 if (toolsList.Count == 0)
                 {
                     return;

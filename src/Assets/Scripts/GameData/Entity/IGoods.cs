@@ -123,7 +123,7 @@ public class Table : Container
     {
     }
 
-	public List<Goods> GetVaildGoodsListByType(GoodsType type)
+	public List<Goods> GetValidGoodsListByType(GoodsType type)
     {
         List<Goods> ResultList = new List<Goods>();
         for (int i = 0; i < GoodsList.Count; i++)

@@ -50,7 +50,7 @@ public class LotteryModel
         return goodsCfg.DesShop;
     }
 
-    public static int GetItemNameBuGid(int gid)
+    public static int GetItemNameByGid(int gid)
     {
         cfg_Goods goodsCfg = GoodsUtil.GetGoodsCfg(gid);
         return goodsCfg.DesName;

@@ -50,11 +50,11 @@ public class MailModel
         return infoList;
     }
 
-    public static MailType ColloctMail(int index)
+    public static MailType CollectMail(int index)
     {
         List<MailInfo> infoList = GetMail();
         MailInfo info = infoList[index];
-        MoneyModel.AddMoeney(info.moneyNum);
+        MoneyModel.AddMoney(info.moneyNum);
         MoneyModel.AddTicket(info.ticketNum);
         OutdoorModel.AddLuckFlower(info.flowerNum);
         Singleton<PlayerData>.Instance.MailList.RemoveAt(index);

@@ -13,7 +13,7 @@ public class MoneyModel
         return Singleton<PlayerData>.Instance.ticket.Count;
     }
 
-    public static void AddMoeney(int count)
+    public static void AddMoney(int count)
     {
         Singleton<PlayerData>.Instance.money.Add(count);
         Singleton<PlayerData>.Instance.Save();

@@ -34,7 +34,7 @@ public class OutdoorModel
         {
             AddLuckFlower(1);
         }
-        MoneyModel.AddMoeney(GameConfig.Common(1, 1).GrassOnePrice);
+        MoneyModel.AddMoney(GameConfig.Common(1, 1).GrassOnePrice);
     }
 
     public static int GetLuckFlowerIndex()
@@ -62,7 +62,7 @@ public class OutdoorModel
 
     public static MsgWrapper GetEvent()
     {
-        return Singleton<PlayerDataMsgHelper>.Instance.GetQueue();
+        return Singleton<PlayerDataMsgHelper>.Instance.Dequeue();
     }
 
     public static bool VisitFriend()

@@ -32,7 +32,7 @@ public class RecordModel
     }
 
     //index 从1开始
-    public static RecordItemDetail GetDeatilByIndex(int index, RecordType type)
+    public static RecordItemDetail GetDetailByIndex(int index, RecordType type)
     {
         RecordItemDetail detail = new RecordItemDetail() { type = type, index = index };
         if (type == RecordType.Treasure)

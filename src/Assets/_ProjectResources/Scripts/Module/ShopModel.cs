@@ -18,7 +18,7 @@ public class ShopModel
     /// <summary>
     /// 0 可以购买, 1 已售完(只能买一次), 2 钱不够
     /// </summary>
-    public static int CanBugGoods(int gid, ref int price)
+    public static int CanBuyGoods(int gid, ref int price)
     {
         ShopItem item = GetGoodsByGid(gid);
         if (item == null || !item.bCanBy)
@@ -30,10 +30,10 @@ public class ShopModel
         return MoneyModel.GetMoney() < price ? 2 : 0;
     }
 
-    public static void BugGoods(int gid)
+    public static void BuyGoods(int gid)
     {
         int price = 0;
-        if (CanBugGoods(gid, ref price) != 0)
+        if (CanBuyGoods(gid, ref price) != 0)
         {
             return;
         }

@@ -9,7 +9,7 @@ public class DragMono : MonoBehaviour {
     private DragType m_dragType;
     private Vector2 m_dragOffset = Vector2.zero;
     private Vector3 m_targetPos ;
-    private Vector2 m_dragDelte;
+    private Vector2 m_dragDelta;
     private bool m_canDrag = true;
 
     private float speed = 500;
@@ -36,12 +36,12 @@ public class DragMono : MonoBehaviour {
             return;
         }
 
-        if (!bPress && Mathf.Abs(m_dragDelte.x) + Mathf.Abs(m_dragDelte.y) > DragBuf)
+        if (!bPress && Mathf.Abs(m_dragDelta.x) + Mathf.Abs(m_dragDelta.y) > DragBuf)
         {
-            Vector3 delta = new Vector3(m_dragDelte.x, m_dragDelte.y) * 10;
+            Vector3 delta = new Vector3(m_dragDelta.x, m_dragDelta.y) * 10;
             Move(delta);
         }
-        m_dragDelte = Vector2.zero;
+        m_dragDelta = Vector2.zero;
     }
 
     public void OnDrag(Vector2 delta) 
@@ -50,7 +50,7 @@ public class DragMono : MonoBehaviour {
         {
             return;
         }
-        m_dragDelte = delta;
+        m_dragDelta = delta;
         Vector3 move = new Vector3(delta.x, delta.y);
         Move(move);
     }

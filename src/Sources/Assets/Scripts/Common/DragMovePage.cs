@@ -21,7 +21,7 @@ public class DragMovePage : MonoBehaviour
 
 	private void Awake () 
     {
-        this.m_pageGrid = transform.ExComponet<UIGrid>(); 
+        this.m_pageGrid = transform.ExComponent<UIGrid>(); 
         this.m_pageObjIns = new ObjInstantian();
         this.m_pageObjIns.Init(this.m_pageGrid.transform);
 
@@ -47,7 +47,7 @@ public class DragMovePage : MonoBehaviour
         for (int i = 0, n = this.m_pageItems.Count; i < n; ++i ) 
         {
             Transform pageItemTran = this.m_pageItems[i];
-            UIGrid pageItemGrid = pageItemTran.ExComponet<UIGrid>();
+            UIGrid pageItemGrid = pageItemTran.ExComponent<UIGrid>();
             if (pageItemGrid.transform.childCount < pageItemNum) 
             {
                 this.m_itemObjIns.Init(pageItemGrid.transform);

@@ -63,7 +63,7 @@ public class UIAdaptive : MonoBehaviour {
     public void SetAdaptType(AdaptType type)
     {
         m_adaptType = type;
-        UIWidget uiWidget = transform.ExComponet<UIWidget>();
+        UIWidget uiWidget = transform.ExComponent<UIWidget>();
         if (uiWidget == null)
             return;
         if (m_baseSize == Vector2.zero)

@@ -54,7 +54,7 @@ public static class Extension
     /// <summary>
     /// The component on the object, else the first one under it.
     /// </summary>
-    public static T ExComponet<T>(this Transform t) where T : Component
+    public static T ExComponent<T>(this Transform t) where T : Component
     {
         if (t == null)
         {
@@ -70,13 +70,13 @@ public static class Extension
 
     public static T GetOneCom<T>(this Transform t) where T : Component
     {
-        return t.ExComponet<T>();
+        return t.ExComponent<T>();
     }
 
     /// <summary>
     /// Every such component on the object and under it, inactive ones too.
     /// </summary>
-    public static List<T> ExAllComponet<T>(this Transform t) where T : Component
+    public static List<T> ExAllComponent<T>(this Transform t) where T : Component
     {
         List<T> list = new List<T>();
         if (t != null)
@@ -89,7 +89,7 @@ public static class Extension
     /// <summary>
     /// The component on the object or its nearest parent that holds one.
     /// </summary>
-    public static T ExParentComponet<T>(this Transform t) where T : Component
+    public static T ExParentComponent<T>(this Transform t) where T : Component
     {
         if (t == null)
         {
@@ -100,7 +100,7 @@ public static class Extension
 
     public static UILabel ExLabel(this Transform t)
     {
-        return t.ExComponet<UILabel>();
+        return t.ExComponent<UILabel>();
     }
 
     public static Transform ExSetLabel(this Transform t, string text)
@@ -115,7 +115,7 @@ public static class Extension
 
     public static LocalizationLabel ExLocalLabel(this Transform t)
     {
-        return t.ExComponet<LocalizationLabel>();
+        return t.ExComponent<LocalizationLabel>();
     }
 
     public static Transform ExSetLocalLabel(this Transform t, int labelID)
@@ -153,19 +153,19 @@ public static class Extension
     /// </summary>
     public static Transform ExSetTab(this Transform t, int index)
     {
-        TabGroup group = t.ExComponet<TabGroup>();
+        TabGroup group = t.ExComponent<TabGroup>();
         return group == null ? null : group.SetTab(index);
     }
 
     public static Transform ExSetTab(this Transform t, string name)
     {
-        TabGroup group = t.ExComponet<TabGroup>();
+        TabGroup group = t.ExComponent<TabGroup>();
         return group == null ? null : group.SetTab(name);
     }
 
     public static UITexture ExTexture(this Transform t)
     {
-        return t.ExComponet<UITexture>();
+        return t.ExComponent<UITexture>();
     }
 
     /// <summary>

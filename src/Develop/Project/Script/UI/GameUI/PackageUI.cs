@@ -97,7 +97,7 @@ public class PackageUI : PopUIBase {
         if (m_lock == bLock)
             return;
         m_lock = bLock;
-        List<BoxCollider> boxList = m_tabGropup.transform.ExAllComponet<BoxCollider>();
+        List<BoxCollider> boxList = m_tabGropup.transform.ExAllComponent<BoxCollider>();
         boxList.ForEach(delegate(BoxCollider box)
         {
             box.enabled = !m_lock;

@@ -20,21 +20,21 @@ public class PayUI : PopUIBase {
     public override void Open(System.Collections.Hashtable param = null)
     {
         base.Open(param);
-        Refersh();
+        Refresh();
     }
 
-    public void Refersh()
+    public void Refresh()
     {
         List<PayInfoItem> list = PayModel.GetPayList();
         m_objIns.Instantiate(list.Count, ref m_items);
         for (int i = 0, imax = m_items.Count; i < imax; ++i)
         {
             Transform trans = m_items[i]; 
-            SetImteValue(trans, list[i],i);
+            SetItemValue(trans, list[i],i);
         }
     }
 
-    public void SetImteValue(Transform trans, PayInfoItem data,int i)
+    public void SetItemValue(Transform trans, PayInfoItem data,int i)
     {
         trans.name = i.ToString();
         OnClickHandle handel = trans.gameObject.AddMissingComponent<OnClickHandle>();

@@ -22,7 +22,7 @@ public class PrizeDetailUI : PopUIBase {
         for (int i = 0, imax = m_tabBtnGroup.transform.childCount; i < imax; ++i)
         {
             Transform tran = m_tabBtnGroup.transform.GetChild(i);
-            tran.ExComponet<OnClickHandle>().OnClickEvent = TabGroupBtn;
+            tran.ExComponent<OnClickHandle>().OnClickEvent = TabGroupBtn;
         }
         m_objIns = new ObjInstantian();
         m_objIns.Init(m_grid.transform);
@@ -51,11 +51,11 @@ public class PrizeDetailUI : PopUIBase {
     {
         int tabIndex = ((int)type - 1);
         m_tabBtnGroup.SetTab(tabIndex);
-        m_gragMoveRoot.ExChild("head_root").ExComponet<TabGroup>().SetTab(tabIndex);
-        RefreshPeizeList(type);  
+        m_gragMoveRoot.ExChild("head_root").ExComponent<TabGroup>().SetTab(tabIndex);
+        RefreshPrizeList(type);  
     }
 
-    public void RefreshPeizeList(LotteryType type)
+    public void RefreshPrizeList(LotteryType type)
     {
         List<int> prizeList = LotteryModel.GetPrizeList(type);
         m_objIns.Instantiate(prizeList.Count, ref m_items);
@@ -64,7 +64,7 @@ public class PrizeDetailUI : PopUIBase {
             SetItemValue(m_items[i], prizeList[i]);
         }
         m_grid.Reposition();
-        m_gragMoveRoot.ExChild("content_bg").ExComponet<ContentResizeBg>().Refresh();
+        m_gragMoveRoot.ExChild("content_bg").ExComponent<ContentResizeBg>().Refresh();
         
     }
 

@@ -34,10 +34,10 @@ public class RenameUI : PopUIBase {
     {
         m_nameInput.value = PlayerModel.GetName();
         m_nameInput.defaultText = m_nameInput.value;
-        RfreshTitle();
+        RefreshTitle();
     }
 
-    public void RfreshTitle()
+    public void RefreshTitle()
     {
         TitleItem item = TitleModel.GetCurTitle();
         if (item == null || item.DesId==0 || item.index ==0)
@@ -100,13 +100,13 @@ public class RenameUI : PopUIBase {
         if (data == null)
         {
             trans.name = "-1";
-            trans.ExComponet<UISprite>().color = Color.gray;
+            trans.ExComponent<UISprite>().color = Color.gray;
             trans.ExSetLabel("？？？？？");
         }
         else
         {
             trans.name = data.index.ToString();
-            trans.ExComponet<UISprite>().color = Color.white;
+            trans.ExComponent<UISprite>().color = Color.white;
 
             OnClickHandle hander = trans.gameObject.AddMissingComponent<OnClickHandle>();
             hander.OnClickEvent = TitleItemBtn;
@@ -118,7 +118,7 @@ public class RenameUI : PopUIBase {
     {
         int id = int.Parse(trans.name);
         TitleModel.SelectTitle(id);
-        RfreshTitle();
+        RefreshTitle();
         CloseTitleSelect();
     }
 }

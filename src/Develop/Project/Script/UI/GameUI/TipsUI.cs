@@ -8,7 +8,7 @@ public class TipsUI : PopUIBase
     void Awake()
     {
         if(m_tabGroup==null)            
-            m_tabGroup = transform.ExComponet<TabGroup>();
+            m_tabGroup = transform.ExComponent<TabGroup>();
     }
 
     public override void Close()
@@ -38,7 +38,7 @@ public class TipsUI : PopUIBase
         WindowManager.Instance.PlayPopAnimation(tabTrans);
     }
 
-    public void SetGinMoneyTicket(int money, int ticket=0)
+    public void SetGainMoneyTicket(int money, int ticket=0)
     {
         Transform statusRoot =  transform.ExChild("status7");
         if (ticket == 0)
@@ -52,11 +52,11 @@ public class TipsUI : PopUIBase
             tabTrans.ExChild("flower_root").ExSetLabel(money.ToString());
             tabTrans.ExChild("ticket_root").ExSetLabel(ticket.ToString());
         }
-        MoneyModel.AddMoeney(money);
+        MoneyModel.AddMoney(money);
         MoneyModel.AddTicket(ticket);
     }
 
-    public void RefreshFreiendName(int friendID)
+    public void RefreshFriendName(int friendID)
     {
         m_tabGroup.currentTab.ExLocalLabel().RefreshParam(OutdoorModel.GetFriendName(friendID));
     }
