@@ -16,8 +16,8 @@ public class Friend : Role
 
 	public static int GetFriendNameById(int frdId)
 	{
-		cfg_Friend urlTable = GameConfig.Friend(1, frdId);
-		return urlTable.NameLbId;
+		cfg_Friend friendCfg = GameConfig.Friend(1, frdId);
+		return friendCfg.NameLbId;
 	}
 
 	public void EatSpecialty(Specialty sp) 

@@ -6,9 +6,9 @@ using System.Collections.Generic;
 public class MailHelper
 {
 
-    public static void FireMail(int money, int ticket, int friendId, List<Goods> gods)
+    public static void FireMail(int money, int ticket, int friendId, List<Goods> goods)
     {
-        Mail mail = CreateMail(money, ticket, friendId, gods);
+        Mail mail = CreateMail(money, ticket, friendId, goods);
         Singleton<PlayerData>.Instance.MailList.Add(mail);
     }
 
@@ -17,14 +17,14 @@ public class MailHelper
         FireMail(money, ticket, friendId, null);
     }
 
-    public static Mail CreateMail(int money, int ticket, int friendId, List<Goods> gods)
+    public static Mail CreateMail(int money, int ticket, int friendId, List<Goods> goods)
     {
         Mail mail = new Mail();
         mail.money = new Money();
         mail.money.Count = money;
         mail.ticket = new Ticket();
         mail.ticket.Count = ticket;
-        mail.goodList = gods;
+        mail.goodList = goods;
         mail.FriendId = friendId;
         return mail;
     }

@@ -313,9 +313,9 @@ public class PlayerData : Singleton<PlayerData>
         mPlayerInterData.timeData = tempTimeData;
        
         mPlayerInterData.package = new Package();
-        mPlayerInterData.package.GoodsList = new List<Goods>(4);
+        mPlayerInterData.package.GoodsList = new List<Goods>(LuggageDeskModel.LUGGAGE_COUNT);
         mPlayerInterData.table = new Table();
-        mPlayerInterData.table.GoodsList = new List<Goods>(8);
+        mPlayerInterData.table.GoodsList = new List<Goods>(LuggageDeskModel.DESK_COUNT);
 
         mPlayerInterData.repository = new Repository();
 
@@ -360,22 +360,22 @@ public class PlayerData : Singleton<PlayerData>
             info.bRepeteBuy = Shopcfg.bRepeteBuy == 1;
             info.Price = Shopcfg.Price;
             info.Gid = Shopcfg.Gid;
-            int Gid_i = 0;
-            int Gid_l = 0;
-            GoodsUtil.GetCfgIndex(Shopcfg.Gid,ref Gid_i,ref Gid_l);
-            cfg_Goods tgdsCfg = GameConfig.Goods(Gid_i, Gid_l);
-            info.DesId = tgdsCfg.DesShop;
-            info.NameId = tgdsCfg.DesName;
+            int cfgIndex = 0;
+            int cfgId = 0;
+            GoodsUtil.GetCfgIndex(Shopcfg.Gid,ref cfgIndex,ref cfgId);
+            cfg_Goods goodsCfg = GameConfig.Goods(cfgIndex, cfgId);
+            info.DesId = goodsCfg.DesShop;
+            info.NameId = goodsCfg.DesName;
             mPlayerInterData.ShopData.ShopList.Add(info);
         }
 
         //结构更改后仍然保留4个可用
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < LuggageDeskModel.LUGGAGE_COUNT; i++)
         {
             mPlayerInterData.package.GoodsList.Add(new Goods());
         }
 
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < LuggageDeskModel.DESK_COUNT; i++)
         {
             mPlayerInterData.table.GoodsList.Add(new Goods());
         }
@@ -384,21 +384,21 @@ public class PlayerData : Singleton<PlayerData>
         mPlayerInterData = Singleton<XorUtil>.Instance.XorPlayerData(mPlayerInterData);
 
         //赠送一张明信片的初始化
-        Postcard tpcard = new Postcard();
-        tpcard.cardLv = CardLLv.L_R_Card;
-        tpcard.SCardType = CardSLv.S_R_Card;
-        tpcard.BgIndex = 5;
-        mPlayerInterData.Postcards.Add(tpcard);
+        Postcard postcard = new Postcard();
+        postcard.cardLv = CardLLv.L_R_Card;
+        postcard.SCardType = CardSLv.S_R_Card;
+        postcard.BgIndex = 5;
+        mPlayerInterData.Postcards.Add(postcard);
 
         Voice voice = new Voice();
         voice.id = 43;
         voice.index = 2;
         mPlayerInterData.repository.VoiceList.Add(voice);
 
-        Dairy dairyt = GoodsFactory.CreateDairy(1,1);
-        dairyt.index = 1;
-        dairyt.id = 1;
-        mPlayerInterData.repository.DairyList.Add(dairyt);
+        Dairy dairy = GoodsFactory.CreateDairy(1,1);
+        dairy.index = 1;
+        dairy.id = 1;
+        mPlayerInterData.repository.DairyList.Add(dairy);
         mPlayerInterData.mPlayerStatus = PlayerStatus.Backpack;
         mPlayerInterData.name = LanguageModel.GetLabel(166);
 

@@ -6,12 +6,11 @@ public class TimeLine : Singleton<TimeLine>
 {
 	public const int CS_InfiniteTime = -1;
 
-	public static long CurrentTimeStamp1;
+	public static long CheckTimeStamp;
 	public bool CheckNow(long CurrentTimeStamp)
 	{
-		CurrentTimeStamp1 = CurrentTimeStamp;
+		CheckTimeStamp = CurrentTimeStamp;
 		long ms = CurrentTimeStamp - PlayerData.Instance.timeData.LastTimeStamp;
-		int miniTime = TimeUtil.MsToMin(ms);
 		if (ms <= 0) 
 		{
 			Debug.Log ("检测到你快进过游戏");
@@ -83,10 +82,10 @@ public class TimeLine : Singleton<TimeLine>
 
 	private void CheckGrass()
 	{
-		int offsetMi = TimeUtil.MsToMin(CurrentTimeStamp1 - PlayerData.Instance.timeData.LastGrassRefreshTime);
-		int lerpOffse = offsetMi / TimeUtil.GetGrassRefreshLerp ();
+		int offsetMin = TimeUtil.MsToMin(CheckTimeStamp - PlayerData.Instance.timeData.LastGrassRefreshTime);
+		int refreshTimes = offsetMin / TimeUtil.GetGrassRefreshLerp ();
 		cfg_Common cfg = GameConfig.Common ();
-		if (PlayerData.Instance.grassInfo.Count >= cfg.GrassCount || lerpOffse == 0) 
+		if (PlayerData.Instance.grassInfo.Count >= cfg.GrassCount || refreshTimes == 0) 
 		{
 			return;
 		}
@@ -109,7 +108,7 @@ public class TimeLine : Singleton<TimeLine>
 			} 
 		}
 
-		int refreshCount = Math.Min(cfg.GrassCount - PlayerData.Instance.grassInfo.Count, lerpOffse);
+		int refreshCount = Math.Min(cfg.GrassCount - PlayerData.Instance.grassInfo.Count, refreshTimes);
 		if (refreshCount > indexList.Count) 
 		{
 			Debug.LogError ("Grass Logic Error");
@@ -128,7 +127,7 @@ public class TimeLine : Singleton<TimeLine>
 		} 
 		if (refreshCount > 0) 
 		{
-			PlayerData.Instance.timeData.LastGrassRefreshTime = CurrentTimeStamp1;
+			PlayerData.Instance.timeData.LastGrassRefreshTime = CheckTimeStamp;
 		}
 		PlayerData.Instance.grassInfo.AddRange (refreshList);
 	}
@@ -137,7 +136,7 @@ public class TimeLine : Singleton<TimeLine>
 	{
 		if (PlayerData.Instance.VisitFriend.Valid ()) 
 		{
-			if (CurrentTimeStamp1 > PlayerData.Instance.VisitFriend.ComeBackTime) 
+			if (CheckTimeStamp > PlayerData.Instance.VisitFriend.ComeBackTime) 
 			{
 				if (PlayerData.Instance.VisitFriend.bFeed()) 
 				{
@@ -190,7 +189,7 @@ public class TimeLine : Singleton<TimeLine>
 			}
 			int friendId = RandomUtil.RandomArray(propList) + 1;
 
-			Friend frd = GoodsFactory.CreateFriend (friendId, CurrentTimeStamp1);
+			Friend frd = GoodsFactory.CreateFriend (friendId, CheckTimeStamp);
 			PlayerData.Instance.VisitFriend = frd;
 			EventCenter.BroadCast(EventDef.eMsg_FriendVisit, friendId);
 		}
@@ -214,20 +213,20 @@ public class TimeLine : Singleton<TimeLine>
 		EventCenter.BroadCast<List<Postcard>> (EventDef.eMsg_GainPostcard, clist);
 	}
 
-	private void FleeCheckComeBack(long curentTime)
+	private void FleeCheckComeBack(long currentTime)
 	{
 		long fleeTime = TimeUtil.GetFleeComeLerp ();
 		if (PlayerData.Instance.table.GetGoodsByType (GoodsType.Gs_Food) == null) 
 		{
 			return;
 		}
-		if (curentTime > fleeTime + PlayerData.Instance.timeData.LastBigStateStamp) 
+		if (currentTime > fleeTime + PlayerData.Instance.timeData.LastBigStateStamp) 
 		{
 			PlayerData.Instance.playerStatus = RandomUtil.RandomHomeState ();
 
 			EventCenter.BroadCast(EventDef.eMsg_Time_Indoor);
 			// 重置了切换状态逻辑事件
-			PlayerData.Instance.timeData.LastBigStateStamp = curentTime;
+			PlayerData.Instance.timeData.LastBigStateStamp = currentTime;
 			PlayerData.Instance.timeData.AtHomeTimeStamp = PlayerData.Instance.timeData.LastBigStateStamp;
 
 		}
@@ -351,9 +350,9 @@ public class TimeLine : Singleton<TimeLine>
 		fp.ArrivedTime = PlayerData.Instance.timeData.LastBigStateStamp + goOutTime;
 		fp.bVaild = true;
 
-		float fspProp1 = 0;
-		float fTreProp1 = 0;
-		float fSpeLerp1 = 0;
+		float fSpeProp = 0;
+		float fTreProp = 0;
+		float fSpeLerp = 0;
 
 		cfg_Common cfg = GameConfig.Common ();
 
@@ -378,9 +377,9 @@ public class TimeLine : Singleton<TimeLine>
 			fp.money.Count += RandomUtil.RandomInt (cfgGood.MoneyCountMin, cfgGood.MoneyCountMax);
 			int randomTicket = RandomUtil.RandomInt (cfgGood.TicketMin, cfgGood.TicketMax);
 			fp.ticket.Count += randomTicket > 0 ? randomTicket : 0;
-			fspProp1 += cfgGood.SpeaciProp;
-			fTreProp1 += cfgGood.TreaProp;
-			fSpeLerp1 += cfgGood.SpeaciLerp;
+			fSpeProp += cfgGood.SpeaciProp;
+			fTreProp += cfgGood.TreaProp;
+			fSpeLerp += cfgGood.SpeaciLerp;
 
 			DairyProp += cfgGood.DairyGainProp;
 			DairyLuckProp += cfgGood.DairyLuckProp;
@@ -389,15 +388,15 @@ public class TimeLine : Singleton<TimeLine>
 		}
 
 		cfg_Time timeCfg = GameConfig.Time ();
-		float TreasureProp = (fTreProp1 + timeCfg.TreasureProp) * 100;
+		float TreasureProp = (fTreProp + timeCfg.TreasureProp) * 100;
 		int TreasurePropRand = RandomUtil.RandomInt(0, 100);
 		if (TreasurePropRand < TreasureProp) 
 		{
-			int tmcount = GameConfig.Treasure_Num ();
-			int randomIndex =  RandomUtil.RandomInt(1, tmcount);
-			Treasure tmu1 = GoodsFactory.CreateTreasure (GameConfig.Treasure (1, randomIndex).Gid);
-			tmu1.Count = tmu1.Count > 10 ? 10 : tmu1.Count;
-			fp.AddGoods<Treasure> (tmu1);
+			int treasureCount = GameConfig.Treasure_Num ();
+			int randomIndex =  RandomUtil.RandomInt(1, treasureCount);
+			Treasure treasure = GoodsFactory.CreateTreasure (GameConfig.Treasure (1, randomIndex).Gid);
+			treasure.Count = treasure.Count > 10 ? 10 : treasure.Count;
+			fp.AddGoods<Treasure> (treasure);
 		}
 
 		// 日记
@@ -421,14 +420,13 @@ public class TimeLine : Singleton<TimeLine>
 		// 声音
 		if (RandomUtil.RandomInt (0, 100) < VoiceProp) 
 		{
-			cfg_Common c1 = GameConfig.Common();
 			bool bLucky = RandomUtil.RandomInt (0, 100) < VoiceLuckProp;
 			Voice voice = null;
 			if (bLucky) {
-				int luckyID = RandomUtil.RandomInt (1, c1.SoundRareCount);
+				int luckyID = RandomUtil.RandomInt (1, cfg.SoundRareCount);
 				voice = GoodsFactory.CreateVoice (2, luckyID);
 			} else {
-				int id = RandomUtil.RandomInt (1, c1.SoundCount);
+				int id = RandomUtil.RandomInt (1, cfg.SoundCount);
 				voice = GoodsFactory.CreateVoice (1, id);
 			}
 			fp.voice = voice;
@@ -452,8 +450,8 @@ public class TimeLine : Singleton<TimeLine>
 			fp.postcardList.Add (uap);
 		}
 
-		int Count = (int)(TimeUtil.MsToMin (goOutTime) / (timeCfg.SpeaTrigTime * (1 + fSpeLerp1)));
-		float speciProp = timeCfg.SpeaProp + fspProp1;
+		int Count = (int)(TimeUtil.MsToMin (goOutTime) / (timeCfg.SpeaTrigTime * (1 + fSpeLerp)));
+		float speciProp = timeCfg.SpeaProp + fSpeProp;
 		List<int> filterGidList = new List<int> ();
 		List<int> filterGidPropList = new List<int> ();
 		GoodsUtil.GetSpeacGidByEsDir (dirType, ref filterGidList, ref filterGidPropList);
@@ -464,14 +462,14 @@ public class TimeLine : Singleton<TimeLine>
 		}
 		for (int i = 0; i < Count; ++i) 
 		{
-			bool bect = RandomUtil.RandomInt (0, 100) < (speciProp * 100);
-			if (bect) 
+			bool bGain = RandomUtil.RandomInt (0, 100) < (speciProp * 100);
+			if (bGain) 
 			{
 				int index = RandomUtil.RandomArray (filterGidPropList);
 				int baseid = filterGidList [index];
-				Specialty espc = GoodsFactory.CreateSpecialty (baseid, 1);
-				espc.Count = espc.Count > 10 ? 10 : espc.Count;
-				fp.AddGoods<Specialty> (espc);
+				Specialty specialty = GoodsFactory.CreateSpecialty (baseid, 1);
+				specialty.Count = specialty.Count > 10 ? 10 : specialty.Count;
+				fp.AddGoods<Specialty> (specialty);
 			}
 
 		}
@@ -479,17 +477,16 @@ public class TimeLine : Singleton<TimeLine>
 	}
 
 	// 在家状态变化逻辑
-	private void HomeChangeStatus(long currentTimeState)
+	private void HomeChangeStatus(long currentTimeStamp)
 	{
-		long hCTime = TimeUtil.GetHomeCgTime ();
-		if (currentTimeState > PlayerData.Instance.timeData.AtHomeTimeStamp + hCTime) 
+		long homeChangeTime = TimeUtil.GetHomeCgTime ();
+		if (currentTimeStamp > PlayerData.Instance.timeData.AtHomeTimeStamp + homeChangeTime) 
 		{
 			// 记录状态切换次数
-			long offsetTime = currentTimeState - PlayerData.Instance.timeData.AtHomeTimeStamp;
-			int count = (int)(offsetTime / hCTime); 
-			long realOffset = offsetTime - (hCTime * count);
+			long offsetTime = currentTimeStamp - PlayerData.Instance.timeData.AtHomeTimeStamp;
+			int count = (int)(offsetTime / homeChangeTime); 
 			PlayerData.Instance.playerStatus = RandomUtil.RandomHomeState(); 
-			PlayerData.Instance.timeData.AtHomeTimeStamp += count * hCTime;
+			PlayerData.Instance.timeData.AtHomeTimeStamp += count * homeChangeTime;
 		}
 	}
 }

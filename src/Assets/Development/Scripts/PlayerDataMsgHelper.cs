@@ -176,7 +176,7 @@ public class PlayerDataMsgHelper : Singleton<PlayerDataMsgHelper>
         EventQueue.Enqueue(wp);
     }
 
-    private void Evt_GainMoneyAndTicket(int moneyCount, int tkcount)
+    private void Evt_GainMoneyAndTicket(int moneyCount, int ticketCount)
     {
 
         if (moneyCount > 200 )
@@ -184,15 +184,15 @@ public class PlayerDataMsgHelper : Singleton<PlayerDataMsgHelper>
             moneyCount = 150;
         }
 
-        if (tkcount > 200)
+        if (ticketCount > 200)
         {
-            tkcount = 50;
+            ticketCount = 50;
         }
 
         MsgWrapper wp = new MsgWrapper();
         wp.evt = AsynEventType.eg_GainMoneyTicket;
         wp.MoneyCount = moneyCount;
-        wp.TicketCount = tkcount;
+        wp.TicketCount = ticketCount;
 
         EventQueue.Enqueue(wp);
     }
