@@ -37,14 +37,14 @@ public class LuggageDeskUI : PopUIBase
         m_move = -transform.ExChild("desk_tab_root").localPosition.x;
 
         m_luggageRoot = transform.ExChild("lugage_tab_root");
-        m_luggages = new List<Transform>(4);
+        m_luggages = new List<Transform>(LuggageDeskModel.LUGGAGE_COUNT);
         m_luggages.Add(m_luggageRoot.ExChild("food_root"));
         m_luggages.Add(m_luggageRoot.ExChild("luck_root"));
         m_luggages.Add(m_luggageRoot.ExChild("tools1"));
         m_luggages.Add(m_luggageRoot.ExChild("tools2"));
 
         m_deskRoot = transform.ExChild("desk_tab_root");
-        m_desks = new List<Transform>(8);
+        m_desks = new List<Transform>(LuggageDeskModel.DESK_COUNT);
         m_desks.Add(m_deskRoot.ExChild("food1"));
         m_desks.Add(m_deskRoot.ExChild("food2"));
         m_desks.Add(m_deskRoot.ExChild("luck1"));
@@ -246,10 +246,10 @@ public class LuggageDeskUI : PopUIBase
         }
 
         Transform trans = GetCurSelectTrans();
-        int zgid = 0;
-        if (int.TryParse(trans.name, out zgid))
+        int selectGid = 0;
+        if (int.TryParse(trans.name, out selectGid))
         {
-            packageUI.SetSelectTag(zgid, true);
+            packageUI.SetSelectTag(selectGid, true);
         }
     }
 

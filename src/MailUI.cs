@@ -38,14 +38,14 @@ public class MailUI : PopUIBase {
 
     public void Refresh()
     {
-        List<MailInfo> names = MailModel.GetMail();
-        m_objIns.Instantiate(names.Count, ref m_items);
+        List<MailInfo> mails = MailModel.GetMail();
+        m_objIns.Instantiate(mails.Count, ref m_items);
 
         int len = m_items.Count;
         for (int i = 0; i < len; i++)
         {
-            Transform till = m_items[i];
-            SetItemValue(till, names[i], i);
+            Transform item = m_items[i];
+            SetItemValue(item, mails[i], i);
         }
     }
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class GainTreasureSpUI : PopUIBase
 {
     private Transform m_treasureRoot;
-    private Transform m_spcailtyRoot;
+    private Transform m_specialtyRoot;
 
 
     public GainTreasureSpUI()
@@ -15,7 +15,7 @@ public class GainTreasureSpUI : PopUIBase
     private void Awake()
     {
         m_treasureRoot = transform.ExChild("treasure_root");
-        m_spcailtyRoot = transform.ExChild("spcialty_root");
+        m_specialtyRoot = transform.ExChild("spcialty_root");
     }
 
     public override void Open(Hashtable param = null)
@@ -28,7 +28,7 @@ public class GainTreasureSpUI : PopUIBase
         base.Close();
     }
 
-    public void Refresh(Treasure treasure, List<Specialty> speaList)
+    public void Refresh(Treasure treasure, List<Specialty> specialtyList)
     {
         if (treasure == null)
         {
@@ -39,15 +39,15 @@ public class GainTreasureSpUI : PopUIBase
             m_treasureRoot.ExTexture().color = treasure.IsComplete()? Color.white:Color.black;
             m_treasureRoot.ExSetIcon(treasure.mGid);
         }
-        UIGrid grid = m_spcailtyRoot.ExComponent<UIGrid>();
+        UIGrid grid = m_specialtyRoot.ExComponent<UIGrid>();
         List<Transform> childList = grid.GetChildList();
         for (int i = 0, count = childList.Count; i < count; i++)
         {
             Transform _trans = grid.GetChild(i);
-            if (i < speaList.Count)
+            if (i < specialtyList.Count)
             {
-                _trans.ExSetIcon(speaList[i].mGid);
-                _trans.ExSetLabel(speaList[i].Count.ToString());
+                _trans.ExSetIcon(specialtyList[i].mGid);
+                _trans.ExSetLabel(specialtyList[i].Count.ToString());
             }
             else
             {

@@ -37,8 +37,8 @@ public class PayUI : PopUIBase {
     public void SetItemValue(Transform trans, PayInfoItem data,int i)
     {
         trans.name = i.ToString();
-        OnClickHandle handel = trans.gameObject.AddMissingComponent<OnClickHandle>();
-        handel.OnClickEvent = ItemBtn;
+        OnClickHandle handle = trans.gameObject.AddMissingComponent<OnClickHandle>();
+        handle.OnClickEvent = ItemBtn;
 
         trans.ExChild("pay_num").ExSetLabel(data.payNum.ToString("0.00"));
         trans.ExChild("get_num").ExSetLabel(data.money.ToString());

@@ -73,8 +73,8 @@ public class PrizeDetailUI : PopUIBase {
         trans.name = gid.ToString();
         trans.ExSetIcon(gid);
 
-        OnClickHandle hander =  trans.gameObject.AddMissingComponent<OnClickHandle>();
-        hander.OnPressEvent = ItemPressBtn;
+        OnClickHandle handle =  trans.gameObject.AddMissingComponent<OnClickHandle>();
+        handle.OnPressEvent = ItemPressBtn;
     }
 
     public void ItemPressBtn(Transform trans,bool bPress)

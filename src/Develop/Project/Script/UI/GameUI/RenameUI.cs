@@ -108,8 +108,8 @@ public class RenameUI : PopUIBase {
             trans.name = data.index.ToString();
             trans.ExComponent<UISprite>().color = Color.white;
 
-            OnClickHandle hander = trans.gameObject.AddMissingComponent<OnClickHandle>();
-            hander.OnClickEvent = TitleItemBtn;
+            OnClickHandle handle = trans.gameObject.AddMissingComponent<OnClickHandle>();
+            handle.OnClickEvent = TitleItemBtn;
             trans.ExSetLocalLabel(data.DesId);
         }
     }

@@ -43,8 +43,8 @@ public class SettingUI : PopUIBase
 
     public void LanguageSelete()
     {
-        int preIndex = m_languagePop.items.IndexOf(m_languagePop.value);
-        LanguageType newType = (LanguageType)(preIndex + 1);
+        int selectIndex = m_languagePop.items.IndexOf(m_languagePop.value);
+        LanguageType newType = (LanguageType)(selectIndex + 1);
         if (AppSetting.Instance.language != newType)
         {
             MessageBoxUI messageBoxUI = WindowManager.Instance.OpenWindow(WindowDef.MessageBoxUI) as MessageBoxUI;

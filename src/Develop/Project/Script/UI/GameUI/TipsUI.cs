@@ -18,7 +18,6 @@ public class TipsUI : PopUIBase
 
     public void SetTipsType(TipsType type)
     {
-        int tabIndex = (int)type;
         Transform tabTrans = m_tabGroup.SetTab((int)type);     
 
         switch (type)
