@@ -19,7 +19,7 @@ public class DairyMgr : MonoSingleton<DairyMgr>
 
     void Awake()
     {
-        m_movePanel.OnPageChangeEvent = new System.Action<int>(this.OnPageChange);
+        m_movePanel.OnPageChangeEvent = OnPageChange;
         m_dragMovePage = m_movePanel.transform.ExComponent<DragMovePage>();
         m_items = new List<Transform>();
     }

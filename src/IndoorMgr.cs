@@ -36,10 +36,10 @@ public class IndoorMgr :  MonoSingleton<IndoorMgr>
         }
 
         m_roleStatus.SetTab(1);
-        int index = (int)status - 2;
+        int index = (int)status - (int)PlayerStatus.Eat;
         Transform parent = m_roleRoot.ExSetTab(index);
         GameObject item = Resources.Load<GameObject>(RolePath + index);
-        GameObject obj = Instantiate<GameObject>(item) as GameObject;
+        GameObject obj = Instantiate<GameObject>(item);
         obj.transform.parent = parent;
         obj.transform.name = item.name;
         obj.transform.localPosition = Vector3.zero;
@@ -125,6 +125,6 @@ public class IndoorMgr :  MonoSingleton<IndoorMgr>
             label = LanguageModel.GetLabel(89,PlayerModel.GetName(),PlayerModel.GetName());
         }
         ui.Refresh(string.Empty, label, MessageBoxType.MB_OkCancle);
-        ui.OnOkEvent = new System.Action(this.LuggageBtn);
+        ui.OnOkEvent = LuggageBtn;
     }
 }

@@ -37,7 +37,6 @@ public class LoadingMgr : MonoSingleton<LoadingMgr>
         ShieldWord.Init();
         Singleton<PlayerDataMsgHelper>.GetInstance().Init();
 
-        PlayerData data = Singleton<PlayerData>.Instance;
 
         for(int i = Singleton<PlayerData>.Instance.repository.VoiceList.Count - 1; i >= 0; i--){
             if(Singleton<PlayerData>.Instance.repository.VoiceList[i] != null
@@ -138,6 +137,6 @@ public class LoadingMgr : MonoSingleton<LoadingMgr>
 
     void SetProgressBar(float value)
     {
-        m_progressTarget = (int)(100 * value);
+        m_progressTarget = (int)(MAX_PROGRESS * value);
     }
 }

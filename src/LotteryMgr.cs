@@ -40,8 +40,8 @@ public class LotteryMgr : MonoSingleton<LotteryMgr>
         LotteryType type = LotteryType.LT_DaJi;
 
         LotteryModel.DoLottery(ref id,ref type);
-        DoingLotteryUI ui1 = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow(WindowDef.DoingLotteryUI) as DoingLotteryUI;
-        ui1.Refresh(id,(int)type);
+        DoingLotteryUI doingLotteryUI = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow(WindowDef.DoingLotteryUI) as DoingLotteryUI;
+        doingLotteryUI.Refresh(id,(int)type);
     }
     
     public void LotteryDetailBtn()

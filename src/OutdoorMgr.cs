@@ -100,7 +100,7 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
         RefreshEvent();
         RefreshFriend();
         RefreshMail();
-        m_dayNight.ExSetTab((int)Singleton<PlayerData>.Instance.dayNightStatus);
+        m_dayNight.ExSetTab(Singleton<PlayerData>.Instance.dayNightStatus);
         m_inHomeRoot.ExSetActive(IndoorModel.IsInHome());
         if(OutdoorModel.CanHaveFlower()){
             FocusFlower();
@@ -228,7 +228,7 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
             tips.OnCloseEvent = ()=>{
                 SoundDetailUI  ui = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow(WindowDef.SoundDetailUI) as SoundDetailUI;
                 ui.OnCloseEvent = RefreshEvent;
-                ui.Refresh(msg.voice.id,(SoundType)(msg.voice.IsRare()?1:0) );
+                ui.Refresh(msg.voice.id,msg.voice.IsRare() ? SoundType.Rare : SoundType.Normal );
             };
             break;
         case AsynEventType.eg_GainDairy:
@@ -260,7 +260,7 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
         FriendType type = OutdoorModel.GetFriendType();
 
         GameObject item = Resources.Load<GameObject>(FriendPath+(int)type);
-        GameObject obj = Instantiate<GameObject>(item) as GameObject;
+        GameObject obj = Instantiate<GameObject>(item);
         obj.transform.parent = m_friendNode;
         obj.transform.name = item.name;
         obj.transform.localPosition = Vector3.zero;
@@ -312,10 +312,10 @@ public class OutdoorMgr : MonoSingleton<OutdoorMgr>
             Transform active = m_moodRoot.ExSetTab(OutdoorModel.GetFriendMood());
             active.ExSetLocalLabelParam(OutdoorModel.GetCurrentFriendName());
 
-            if(!DOTween.IsTweening(m_moodRoot.transform)){
-                m_moodRoot.transform.localScale = Vector3.zero;
-                m_moodRoot.transform.DOScale(1.0f,0.25f).SetEase(Ease.OutBack);
-                m_moodRoot.transform.DOScale(0,0.25f).SetEase(Ease.InBack).SetDelay(3.0f);
+            if(!DOTween.IsTweening(m_moodRoot)){
+                m_moodRoot.localScale = Vector3.zero;
+                m_moodRoot.DOScale(1.0f,0.25f).SetEase(Ease.OutBack);
+                m_moodRoot.DOScale(0,0.25f).SetEase(Ease.InBack).SetDelay(3.0f);
             }
         }
     }

@@ -143,7 +143,7 @@ public class ShopMgr : MonoSingleton<ShopMgr>
         if (result == 0)
         {
             GoodsType type = IGoods.GetTypeByGid(gid);
-            string name = LanguageModel.GetLabel(item.NameId); ;
+            string name = LanguageModel.GetLabel(item.NameId);
             string label = string.Empty;
             if (type == GoodsType.Gs_Food)
             {

@@ -17,7 +17,7 @@ public class GameStart : MonoBehaviour
     void LoadGlobal()
     {
         GameObject commonGo = Resources.Load<GameObject>("Prefab/CommonConfig");
-        GameObject commonIns = Instantiate(commonGo) as GameObject;
+        GameObject commonIns = Instantiate(commonGo);
         commonIns.name = commonGo.name;
         DontDestroyOnLoad(commonIns);
         Debug.Log("_______________________________________________Create CommonConfig");

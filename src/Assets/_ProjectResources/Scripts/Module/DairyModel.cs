@@ -7,10 +7,10 @@ public class DairyModel
     {
         List<DairyItem> itemList = new List<DairyItem>();
 
-        List<Dairy> dirayList = Singleton<PlayerData>.Instance.repository.DairyList;
-        for (int i = 0, count = dirayList.Count; i < count; ++i)
+        List<Dairy> dairyList = Singleton<PlayerData>.Instance.repository.DairyList;
+        for (int i = 0, count = dairyList.Count; i < count; ++i)
         {
-            Dairy dairy = dirayList[i];
+            Dairy dairy = dairyList[i];
 			itemList.Add(new DairyItem(){ id = dairy.id, desLbId = dairy.DesLb });
         }        
         return itemList;

@@ -28,10 +28,10 @@ public class IndoorModel
     /// <returns></returns>
     public static bool IsRunawayHome()
     {
-		bool bVaild = Singleton<PlayerData>.Instance.fuPackage.bVaild;
+		bool bValid = Singleton<PlayerData>.Instance.fuPackage.bVaild;
 	
         var status = GetRoleStatus();		
-        return !bVaild && status == PlayerStatus.Travel;
+        return !bValid && status == PlayerStatus.Travel;
 
     }
 }

@@ -28,12 +28,12 @@ public class PhotoModel
         SetPosition(player, attr == null ? null : attr.PlayerPosition, info.PlayerPosIndex - 1);
 
         //蝴蝶和蟋蟀有自己的节点
-        CardFriend fd = info.FriendType;
-        bool other = fd != CardFriend.CdF_HuDie && fd != CardFriend.CdF_XiShuai;
-        Transform fly = SetLayer(obj, ref node.ButtflyNode, "ButtflyNode", fd == CardFriend.CdF_HuDie ? info.FriendImage : null);
-        Transform xiShuai = SetLayer(obj, ref node.XiShuaiNode, "XiShuaiNode", fd == CardFriend.CdF_XiShuai ? info.FriendImage : null);
+        CardFriend cardFriend = info.FriendType;
+        bool other = cardFriend != CardFriend.CdF_HuDie && cardFriend != CardFriend.CdF_XiShuai;
+        Transform fly = SetLayer(obj, ref node.ButtflyNode, "ButtflyNode", cardFriend == CardFriend.CdF_HuDie ? info.FriendImage : null);
+        Transform xiShuai = SetLayer(obj, ref node.XiShuaiNode, "XiShuaiNode", cardFriend == CardFriend.CdF_XiShuai ? info.FriendImage : null);
         Transform friend = SetLayer(obj, ref node.FriendTxNode, "FriendTxNode", other ? info.FriendImage : null);
-        friend = other ? friend : (fd == CardFriend.CdF_HuDie ? fly : xiShuai);
+        friend = other ? friend : (cardFriend == CardFriend.CdF_HuDie ? fly : xiShuai);
         SetPosition(friend, attr == null ? null : attr.FriendPosition, info.FriendPosIndex);
         return obj;
     }

@@ -7,7 +7,7 @@ using UnityEngine.Advertisements;
 public class AdsModel
 {
     public const string AppID = "YOUR_UNITY_ADS_GAME_ID";
-    static Action<AdsRlt> m_adsSuccCallback = null;
+    static Action<AdsRlt> m_adsResultCallback = null;
 
     public static void Init()
     {
@@ -38,7 +38,7 @@ public class AdsModel
         }
     }
 
-    public static void PlayAds(Action<AdsRlt> adsSuccCallback)
+    public static void PlayAds(Action<AdsRlt> adsResultCallback)
     {
         if (!Advertisement.isInitialized)
         {
@@ -58,7 +58,7 @@ public class AdsModel
         }        
         else
         {
-            m_adsSuccCallback = adsSuccCallback;
+            m_adsResultCallback = adsResultCallback;
             AdsStart();
             return;
         }
@@ -98,10 +98,10 @@ public class AdsModel
             Debug.LogError("Ads播放失败");
         }
 
-        if (m_adsSuccCallback != null)
+        if (m_adsResultCallback != null)
         {
-            m_adsSuccCallback(code);         
-            m_adsSuccCallback = null;
+            m_adsResultCallback(code);         
+            m_adsResultCallback = null;
         }
     }
 }
