@@ -28,7 +28,7 @@ public class BtnUpDownTab : MonoBehaviour {
 	public void Refresh()
 	{
 		string name = m_type == BtnUpDownType.Up ? UP_NAME : DOWN_NAME;
-		for (int i = 0, list = transform.childCount; i < list; ++i) 
+		for (int i = 0, count = transform.childCount; i < count; ++i) 
 		{
 			Transform widget = transform.GetChild (i);
 			if (widget.name == name) 

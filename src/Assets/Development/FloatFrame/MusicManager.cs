@@ -108,13 +108,7 @@ public class MusicManager : GlobalMonoSingleton<MusicManager>
 
     AudioClip LoadClip(string music)
     {
-        string path = MUSIC_PATH + music;
-        AudioClip clip = Resources.Load<AudioClip>(path);
-        if (clip == null)
-        {
-            return null;
-        }
-        return clip;
+        return Resources.Load<AudioClip>(MUSIC_PATH + music);
     }
 
     IEnumerator CheckAudioPlay()

@@ -87,8 +87,8 @@ public partial class AppSetting : GlobalMonoSingleton<AppSetting>
 		base.Awake();
 		CalcScreenRatio();
 		//读取本地设置，没有存档时保存默认值
-		bool needData = DataSaveHelper.ReadData(ref m_settingData);
-		if (!needData) {
+		bool hasData = DataSaveHelper.ReadData(ref m_settingData);
+		if (!hasData) {
 			Save();
 		}
 	}

@@ -27,9 +27,7 @@ public class CaptrueCamera : GlobalMonoSingleton<CaptrueCamera>
 
         m_size = size * AppSetting.Instance.NGUI2ScreenRatio;
 
-        string spath = Application.persistentDataPath;
-
-		path = m_path = spath + "/" + name + ".png";
+		path = m_path = Application.persistentDataPath + "/" + name + ".png";
 
         return StartCoroutine(CaptureToPNG());
     }

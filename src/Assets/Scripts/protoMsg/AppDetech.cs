@@ -4,13 +4,13 @@ public class AppDetech : MonoSingleton<AppDetech>
 {
     private int m_ignoreTimes = 0;
 
-    public void OnApplicationPause(bool bp)
+    public void OnApplicationPause(bool pauseStatus)
     {
-        if (!bp && m_ignoreTimes <= 0)   //应用激活
+        if (!pauseStatus && m_ignoreTimes <= 0)   //应用激活
         {
             AppActive();
         }
-        if (!bp && m_ignoreTimes > 0)
+        if (!pauseStatus && m_ignoreTimes > 0)
         {
             m_ignoreTimes--;
         }
@@ -75,9 +75,9 @@ public class AppDetech : MonoSingleton<AppDetech>
             WindowManager.Instance.CloseWindow(WindowDef.MessageBoxUI);
         else
         {
-            var winOwner = WindowManager.Instance.OpenWindow(WindowDef.MessageBoxUI) as MessageBoxUI;
-            winOwner.Refresh(string.Empty, LanguageModel.GetLabel(120), MessageBoxType.MB_OkCancle);
-            winOwner.OnOkEvent = () =>
+            var messageBox = WindowManager.Instance.OpenWindow(WindowDef.MessageBoxUI) as MessageBoxUI;
+            messageBox.Refresh(string.Empty, LanguageModel.GetLabel(120), MessageBoxType.MB_OkCancle);
+            messageBox.OnOkEvent = () =>
             {
                 Application.Quit();
             };

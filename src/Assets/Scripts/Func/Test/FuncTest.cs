@@ -17,8 +17,8 @@ public class FuncTest : MonoBehaviour
 	List<string> StrList = new List<string>();
 	Queue<int> intList = new Queue<int>();
 
-	float t1;
-	float t2;
+	float lastClickTime;
+	float clickTime;
 	bool show;
 	long timeStamp;
 
@@ -27,12 +27,12 @@ public class FuncTest : MonoBehaviour
 		// 控制按钮的显示
 		if (Input.GetMouseButtonDown(0))
 		{
-			t2 = Time.realtimeSinceStartup;
-			if(t2 - t1 < 0.15)
+			clickTime = Time.realtimeSinceStartup;
+			if(clickTime - lastClickTime < 0.15)
 			{
 				show = !show;
 			}
-			t1 = t2;
+			lastClickTime = clickTime;
 		}
 	}
 
@@ -134,12 +134,12 @@ public class FuncTest : MonoBehaviour
             MailHelper.FireMail(0,1,2);
 			
 			// 发送礼物
-			int evist =0;
-			int gd =0;
-			int go = 3;
+			int money =0;
+			int ticket =0;
+			int friendId = 3;
 			var lstGoods = new List<Goods>();
 			lstGoods.Add(GoodsFactory.CreateGoods(200001,1));
-            MailHelper.FireMail(evist, gd, go, lstGoods);
+            MailHelper.FireMail(money, ticket, friendId, lstGoods);
 			PlayerData.Instance.Save();
 		}
 
@@ -165,7 +165,6 @@ public class FuncTest : MonoBehaviour
 		// 取得称号
 		if (GUI.Button(GetBtRect(), string.Format("<color=#00FFFF><size=18>{0}</size></color>", "随机称号")))
 		{
-			cfg_Common cfg = GameConfig.Common (1, 1);
 
 			List<int> randomIndex = new List<int>();
 			if(RandomUtil.RandomInt(1,100)<100)
@@ -179,7 +178,7 @@ public class FuncTest : MonoBehaviour
 				int index = RandomUtil.RandomInt(1, randomIndex.Count);
 				if (randomIndex.Count > 0)
 				{
-					TitleItem item = PlayerData.Instance.TitleData.AddTitle(randomIndex[index - 1]);
+					PlayerData.Instance.TitleData.AddTitle(randomIndex[index - 1]);
 				}
 
 			}
@@ -227,7 +226,7 @@ public class FuncTest : MonoBehaviour
 			
 			for(int i=1; i<=GameConfig.Title_Num(1); i++)
 			{
-				TitleItem item = PlayerData.Instance.TitleData.AddTitle(i);
+				PlayerData.Instance.TitleData.AddTitle(i);
 			}
 			PlayerData.Instance.Save();
 		}

@@ -29,7 +29,7 @@ public class GuideManager : GlobalMonoSingleton<GuideManager>
 		PackageModel.AddPackItem(100001, 1);
 		PackageModel.AddPackItem(200001, 1);
 
-		GuideUI guide = GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<GuideUI>(WindowDef.GuideUI);
+		GlobalMonoSingleton<WindowManager>.Instance.OpenWindow<GuideUI>(WindowDef.GuideUI);
 		NextStep();
 	}
 

@@ -17,11 +17,11 @@ public class DragMono : MonoBehaviour {
     private bool isSteady = false;
     void Awake () 
     {
-        float width = 750f;
+        float width = AppSetting.DesignSize.x;
         width = (widght.width - width) / 2;
         width = width < 0 ? 0 : width;
 
-        float height = 1334f;
+        float height = AppSetting.DesignSize.y;
         height = (widght.height - height) / 2;
         height = height < 0 ? 0 : height;
         m_dragOffset = new Vector2(width, height);

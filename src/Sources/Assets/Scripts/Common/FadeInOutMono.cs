@@ -32,10 +32,10 @@ public class FadeInOutMono : MonoBehaviour {
     {
         m_timeCount += Time.deltaTime;
 
-        float temp = m_timeCount / fadeInTime;
-        if (temp < 1)
+        float progress = m_timeCount / fadeInTime;
+        if (progress < 1)
         {
-            m_panel.alpha = fadeType == FadeType.In ? temp : 1 - temp;
+            m_panel.alpha = fadeType == FadeType.In ? progress : 1 - progress;
 
         }
         else

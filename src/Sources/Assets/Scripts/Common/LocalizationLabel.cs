@@ -55,13 +55,13 @@ public class LocalizationLabel : MonoBehaviour {
         return transform;
     }
 
-    public Transform RefreshParam(string paramID1)
+    public Transform RefreshParam(string param1)
     {
         try
         {
             Refresh();
             UILabel lb = GetLabel();
-            lb.text = string.Format(lb.text, paramID1);
+            lb.text = string.Format(lb.text, param1);
         }
         catch (System.Exception)
         { }
@@ -82,13 +82,13 @@ public class LocalizationLabel : MonoBehaviour {
         return transform;
     }
 
-    public Transform RefreshParam(string paramID1, string paramID2)
+    public Transform RefreshParam(string param1, string param2)
     {
         try
         {
             Refresh();
             UILabel lb = GetLabel();
-            lb.text = string.Format(lb.text, paramID1, paramID2);
+            lb.text = string.Format(lb.text, param1, param2);
         }
         catch (System.Exception)
         { }

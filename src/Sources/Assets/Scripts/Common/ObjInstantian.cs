@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class ObjInstantian  {
     private Transform m_curParent;
 
-    private GameObject m_tempObj;
+    private GameObject m_templateObj;
 
     private List<Transform> m_itemList = new List<Transform>();
 
@@ -26,7 +26,7 @@ public class ObjInstantian  {
         this.m_itemList.Add(parent.GetChild(0));
         this.m_itemList[0].SetActive(false);
         this.m_curParent = parent;
-        this.m_tempObj = this.m_itemList[0].gameObject;
+        this.m_templateObj = this.m_itemList[0].gameObject;
     }
 
     public void Clear() 
@@ -35,9 +35,9 @@ public class ObjInstantian  {
         {
             if (this.m_itemList[i] != null) 
             {
-                if (this.m_itemList[i].gameObject == this.m_tempObj)
+                if (this.m_itemList[i].gameObject == this.m_templateObj)
                 {
-                    this.m_tempObj.SetActive(false);
+                    this.m_templateObj.SetActive(false);
                     continue;
                 }
                 GameObject.DestroyImmediate(this.m_itemList[i].gameObject);
@@ -61,12 +61,12 @@ public class ObjInstantian  {
             }
             else
             {
-                trans = GameObject.Instantiate(m_tempObj).transform;
+                trans = GameObject.Instantiate(m_templateObj).transform;
                 this.m_itemList.Add(trans);
                 trans.parent = this.m_curParent;
-                trans.name = this.m_tempObj.name;
-                trans.localScale = m_tempObj.transform.localScale;
-                trans.localPosition = m_tempObj.transform.localPosition;
+                trans.name = this.m_templateObj.name;
+                trans.localScale = m_templateObj.transform.localScale;
+                trans.localPosition = m_templateObj.transform.localPosition;
             }
             needList.Add(trans);
             trans.SetActive(true);
@@ -74,7 +74,7 @@ public class ObjInstantian  {
 
         for (int i = needNum; i < this.m_itemList.Count; ++i)
         {
-            if (this.m_itemList[i].gameObject == this.m_tempObj)
+            if (this.m_itemList[i].gameObject == this.m_templateObj)
             {
                 this.m_itemList[i].gameObject.transform.SetActive(false);
                 continue;
@@ -90,12 +90,12 @@ public class ObjInstantian  {
 
     public Transform Add()
     {
-        Transform trans = GameObject.Instantiate(m_tempObj).transform;
+        Transform trans = GameObject.Instantiate(m_templateObj).transform;
         this.m_itemList.Add(trans);
         trans.parent = this.m_curParent;
-        trans.name = this.m_tempObj.name;
-        trans.localScale = m_tempObj.transform.localScale;
-        trans.localPosition = m_tempObj.transform.localPosition;
+        trans.name = this.m_templateObj.name;
+        trans.localScale = m_templateObj.transform.localScale;
+        trans.localPosition = m_templateObj.transform.localPosition;
 
         trans.SetActive(true);
         return trans;
@@ -103,8 +103,8 @@ public class ObjInstantian  {
 
 
 
-    public Vector3 GetFirstChildLocalPosition()
+    public Vector3 GetFirstChildPosition()
     {
-        return m_tempObj.transform.position;
+        return m_templateObj.transform.position;
     }
 }

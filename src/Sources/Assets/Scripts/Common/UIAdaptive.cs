@@ -74,14 +74,14 @@ public class UIAdaptive : MonoBehaviour {
         bool bFullHeight = false;
         if (screenRatio > resolutionRatio)
         {
-            float height = this.designHeight * screenWidth / screenHeight;
-            scale = height / designWidth;
+            float width = this.designHeight * screenWidth / screenHeight;
+            scale = width / designWidth;
             bFullWidth = true;
         }
         else
         {
-            float width = this.designWidth * screenHeight / screenWidth;
-            scale = width / designHeight;
+            float height = this.designWidth * screenHeight / screenWidth;
+            scale = height / designHeight;
             bFullHeight = true;
         }
         

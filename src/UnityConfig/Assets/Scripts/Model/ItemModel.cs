@@ -1,6 +1,6 @@
 public class ItemModel
 {
-    public const int InvalidateGID = 0;  
+    public const int InvalidGID = 0;  
 
 	//名字
 	public static string GetItemNameByGid(int gid)
@@ -23,7 +23,7 @@ public class ItemModel
     
     public static bool IsValidGID(int gid)
     {
-        return gid != InvalidateGID;
+        return gid != InvalidGID;
     }
 
 	//是否能永久回复

@@ -20,7 +20,7 @@ public partial class LanguageModel
     } 
 
     static LanguageType m_nowType = LanguageType.FTZW;
-    static cfg_LanguageLabel m_keywords = null;
+    static cfg_LanguageLabel m_labels = null;
 
     public static void Refresh()
     {
@@ -29,29 +29,29 @@ public partial class LanguageModel
 
     public static void LoadLanguage(LanguageType type)
     {
-        if (m_keywords != null && m_nowType == type)
+        if (m_labels != null && m_nowType == type)
         {
             return;
         }
 
         m_nowType = type;
-        m_keywords = GameConfig.LanguageLabel(1, (int)m_nowType);        
+        m_labels = GameConfig.LanguageLabel(1, (int)m_nowType);        
     }
 
     public static string GetLabel(int id)
     {
 		Refresh ();
-        if (m_keywords == null)
+        if (m_labels == null)
         {
             return "err id:"+id + " not found!";
         }
 
         string memberName = "lb_" + id;
-        Type t = m_keywords.GetType();
+        Type t = m_labels.GetType();
         FieldInfo field = t.GetField(memberName);
         if (field != null)
         {
-            string ret = field.GetValue(m_keywords) as string;
+            string ret = field.GetValue(m_labels) as string;
             if (!string.IsNullOrEmpty(ret))
             {
                 return ret.Replace("\\r\\n", "\n");

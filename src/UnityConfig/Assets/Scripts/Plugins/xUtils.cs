@@ -40,7 +40,7 @@ public class xUtils : MonoBehaviour {
 		return order;
 	}
 
-	public static void doPay(int warseId){	//order
+	public static void doPay(int waresId){	//order
 		if(order == null){
 			order = new Order();
 		}
@@ -50,14 +50,14 @@ public class xUtils : MonoBehaviour {
 		order.ordered = true;
 		JsonObject param = new JsonObject(TinyJSON.JsonNode.Type.TABLE);
 		param.AddField("userId", SystemInfo.deviceUniqueIdentifier);
-		param.AddField("waresId", warseId);
+		param.AddField("waresId", waresId);
 
 		AndroidJavaClass jc = new AndroidJavaClass("com.pelsalia.ppsdk.ppsdk");	
 		AndroidJavaObject ppsdk = jc.CallStatic<AndroidJavaObject>("getInstance");
 		param.AddField("pid", ppsdk.Call<int>("getPid"));	
 		AndroidJavaObject moduleMgr = ppsdk.Call<AndroidJavaObject>("getModuleMgr");
-		AndroidJavaObject excModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
-		excModule.Call("doPay", param.print());
+		AndroidJavaObject iapModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
+		iapModule.Call("doPay", param.print());
 	}
 
 	public static void doConsume(string orderId, string token){
@@ -69,8 +69,8 @@ public class xUtils : MonoBehaviour {
 		AndroidJavaClass jc = new AndroidJavaClass("com.pelsalia.ppsdk.ppsdk");	
 		AndroidJavaObject ppsdk = jc.CallStatic<AndroidJavaObject>("getInstance");
 		AndroidJavaObject moduleMgr = ppsdk.Call<AndroidJavaObject>("getModuleMgr");
-		AndroidJavaObject excModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
-		excModule.Call("doConsume", param.print());
+		AndroidJavaObject iapModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
+		iapModule.Call("doConsume", param.print());
 	}
 
 	public static void doExchangeNative(string id){
@@ -82,8 +82,8 @@ public class xUtils : MonoBehaviour {
 		AndroidJavaClass jc = new AndroidJavaClass("com.pelsalia.ppsdk.ppsdk");	
 		AndroidJavaObject ppsdk = jc.CallStatic<AndroidJavaObject>("getInstance");
 		AndroidJavaObject moduleMgr = ppsdk.Call<AndroidJavaObject>("getModuleMgr");
-		AndroidJavaObject excModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
-		excModule.Call("doExchange", param.print());
+		AndroidJavaObject iapModule = moduleMgr.Call<AndroidJavaObject>("getIAPModule");
+		iapModule.Call("doExchange", param.print());
 	}
 	
 	//sdk reply
