@@ -41,9 +41,9 @@ public class ConfigTableTests
 
         Assert.Equal(Path.GetFileNameWithoutExtension(path), item.name);
         Assert.Equal(new[] { "{name}", "NameLb" }, item.configHead.name);
-        Assert.Equal(new[] { "1", "1000001" }, item.dataItem[1].data["1"]);
-        Assert.Equal(2, item.dataItem[1].data.Count);
-        Assert.Equal(new[] { "1", "7" }, item.dataItem[2].data["1"]);
+        Assert.Equal(new[] { "1", "1000001" }, item.dataItems[1].data["1"]);
+        Assert.Equal(2, item.dataItems[1].data.Count);
+        Assert.Equal(new[] { "1", "7" }, item.dataItems[2].data["1"]);
         Assert.Single(UnityHost.Errors);
     }
 

@@ -139,7 +139,7 @@ public class JsonObject
 				m_tiny_node = m_parser.Load (str);
 			}
 
-			if (m_tiny_node == (JsonNode)null) {
+			if (m_tiny_node == null) {
 				m_tiny_node = JsonNode.NewString (str);
 			}
 		} catch {
@@ -355,7 +355,7 @@ public class JsonObject
 				m_tiny_node = m_parser.Load (str);
 			}
 
-			if (m_tiny_node == (JsonNode)null) {
+			if (m_tiny_node == null) {
 				m_tiny_node = JsonNode.NewString (str);
 			}
 		} catch {
@@ -706,8 +706,7 @@ public class JsonObject
 		return (double)m_tiny_node;
 	}
 	public string AsString()  {
-		string key = (string)m_tiny_node;
-		return key;
+		return (string)m_tiny_node;
 	}
 	public List<JsonNode> AsArray() {
 		return (List<JsonNode>)m_tiny_node;

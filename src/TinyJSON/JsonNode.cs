@@ -131,17 +131,17 @@ namespace TinyJSON
         public static implicit operator JsonNode(Dictionary<string, JsonNode> table) { return new TableNode(table); }
 
         // Factory operators
-        public static JsonNode NewNull() { NullNode node = new NullNode(); return node; }
-        public static JsonNode NewBool(bool b) { BoolNode node = new BoolNode(b); return node; }
-        public static JsonNode NewShort(short i) { ShortNode node = new ShortNode(i); return node; }
-        public static JsonNode NewUShort(ushort i) { UShortNode node = new UShortNode(i); return node; }
-        public static JsonNode NewInt(int i) { IntNode node = new IntNode(i); return node; }
-        public static JsonNode NewUInt(uint u) { UIntNode node = new UIntNode(u); return node; }
-        public static JsonNode NewLong(long i) { LongNode node = new LongNode(i); return node; }
-        public static JsonNode NewULong(ulong i) { ULongNode node = new ULongNode(i); return node; }
-        public static JsonNode NewFloat(float d) { FloatNode node = new FloatNode(d); return node; }
-        public static JsonNode NewDouble(double d) { DoubleNode node = new DoubleNode(d); return node; }
-        public static JsonNode NewString(string s) { StringNode node = new StringNode(s); return node; }
+        public static JsonNode NewNull() { return new NullNode(); }
+        public static JsonNode NewBool(bool b) { return new BoolNode(b); }
+        public static JsonNode NewShort(short i) { return new ShortNode(i); }
+        public static JsonNode NewUShort(ushort i) { return new UShortNode(i); }
+        public static JsonNode NewInt(int i) { return new IntNode(i); }
+        public static JsonNode NewUInt(uint u) { return new UIntNode(u); }
+        public static JsonNode NewLong(long i) { return new LongNode(i); }
+        public static JsonNode NewULong(ulong i) { return new ULongNode(i); }
+        public static JsonNode NewFloat(float d) { return new FloatNode(d); }
+        public static JsonNode NewDouble(double d) { return new DoubleNode(d); }
+        public static JsonNode NewString(string s) { return new StringNode(s); }
         public static JsonNode NewArray() { return new ArrayNode(); }
         public static JsonNode NewTable() { return new TableNode(); }
 
@@ -261,7 +261,7 @@ namespace TinyJSON
             public override string ToString() { return f.ToString(); }
             public override bool IsNumber() { return true; }
             public override bool IsFloat() { return true; }
-            protected override float AsFloat() { return (float)f; }
+            protected override float AsFloat() { return f; }
             protected override ulong AsULong() { return (ulong)f; }
             protected override long AsLong() { return (long)f; }
             protected override int AsInt() { return (int)f; }
@@ -348,8 +348,7 @@ namespace TinyJSON
                 {
                     for (int i = list.Count; i <= index; i++)
                     {
-                        JsonNode nenode = JsonNode.NewNull();
-                        list.Add(nenode);
+                        list.Add(JsonNode.NewNull());
                     }
                     list[index] = value;
                 }

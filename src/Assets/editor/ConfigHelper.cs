@@ -4,17 +4,17 @@ public class configItem
 {
     public string name;
     public ConfigHead configHead = new ConfigHead();
-    public Dictionary<int, DataItem> dataItem = new Dictionary<int, DataItem>();
+    public Dictionary<int, DataItem> dataItems = new Dictionary<int, DataItem>();
 
     public void Add(int index, string key, List<string> listData)
     {
-        if (!dataItem.ContainsKey(index))
+        if (!dataItems.ContainsKey(index))
         {
             DataItem data = new DataItem();
-            dataItem.Add(index, data);
+            dataItems.Add(index, data);
         }
 
-        dataItem[index].data.Add(key, listData);
+        dataItems[index].data.Add(key, listData);
     }
 }
 

@@ -11,23 +11,21 @@ using System.Text;
 public class CsvFileHelper
 {
     //从本地csv文档读取
-    public static configItem Read(string name)
+    public static configItem Read(string path)
     {
-        configItem config = new configItem();
-        FileStream fsRead = new FileStream(name, FileMode.Open, FileAccess.Read); //打开文件
+        FileStream fsRead = new FileStream(path, FileMode.Open, FileAccess.Read); //打开文件
         StreamReader sr = new StreamReader(fsRead, Encoding.Default);  //将数据导入流，按照系统默认编码格式来读取数据
         string allLinesText = sr.ReadToEnd(); //读取所有数据
 
         sr.Close();//关闭文件
         fsRead.Close();
-        return Parse2Config(allLinesText, name);
+        return Parse2Config(allLinesText, path);
     }
 
     public static configItem Parse2Config(string str, string fileName)
     {
         string[] contentLines = str.Split('\n');
         configItem item = new configItem();
-        List<List<string>> listData = new List<List<string>>();
         int index = 1;
 
         for (int i = 0; i < contentLines.Length; i++)

@@ -30,14 +30,13 @@ public class DesHelper
             provider.IV = Encoding.UTF8.GetBytes(strKey);
             MemoryStream stream = new MemoryStream();
 
-            CryptoStream stream2 = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
-            stream2.Write(bytes, 0, bytes.Length);
-            stream2.FlushFinalBlock();
-            stream2.Close();
+            CryptoStream cryptoStream = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
+            cryptoStream.Write(bytes, 0, bytes.Length);
+            cryptoStream.FlushFinalBlock();
+            cryptoStream.Close();
             stream.Close();
 
-            string endata = Convert.ToBase64String(stream.ToArray());
-            return endata;
+            return Convert.ToBase64String(stream.ToArray());
         }
         catch (Exception e)
         {
@@ -59,11 +58,11 @@ public class DesHelper
             provider.IV = Encoding.UTF8.GetBytes(strKey);
 
             MemoryStream stream = new MemoryStream();
-            using (var mcry = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write))
+            using (var cryptoStream = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write))
             {
-                mcry.Write(buffer, 0, buffer.Length);
-                mcry.FlushFinalBlock();
-                mcry.Close();
+                cryptoStream.Write(buffer, 0, buffer.Length);
+                cryptoStream.FlushFinalBlock();
+                cryptoStream.Close();
             }
 
             string dedata = Encoding.UTF8.GetString(stream.ToArray());

@@ -13,12 +13,12 @@ public class DataSaveHelper
 
     public static bool ReadData<T>(ref T obj) where T:class,new()
     {
-        string decode = FileUtility.LoadFileAsString(m_savePath + obj.GetType().Name);
-        if(String.IsNullOrEmpty(decode))
+        string encoded = FileUtility.LoadFileAsString(m_savePath + obj.GetType().Name);
+        if(String.IsNullOrEmpty(encoded))
         {
             return false;
         }
-        string data = DesHelper.Decode(decode,DesKey);
+        string data = DesHelper.Decode(encoded,DesKey);
         T temp = JsonUtility.FromJson(data,typeof(T)) as T;
         if(temp == null)
         {

@@ -59,9 +59,9 @@ public class ConfigManager
 		}
 
 		configItem config = m_configSet [name];
-		if (config.dataItem.ContainsKey (index) && config.dataItem [index].data.ContainsKey (key)) {
+		if (config.dataItems.ContainsKey (index) && config.dataItems [index].data.ContainsKey (key)) {
 
-			List<string> list = config.dataItem [index].data [key];
+			List<string> list = config.dataItems [index].data [key];
 			return ConvertListString2Type (list, type);
 
 		}
@@ -87,8 +87,8 @@ public class ConfigManager
 			}
 		}
 
-		if (m_configSet [name].dataItem.ContainsKey (index)) {
-			return m_configSet [name].dataItem [index].data.Count;
+		if (m_configSet [name].dataItems.ContainsKey (index)) {
+			return m_configSet [name].dataItems [index].data.Count;
 		}
 
 		return 0;
@@ -106,7 +106,7 @@ public class ConfigManager
 			}
 		}
 
-		return m_configSet [name].dataItem.Count;
+		return m_configSet [name].dataItems.Count;
 
 	}
 
@@ -115,10 +115,10 @@ public class ConfigManager
 	static object ConvertListString2Type (List<string> data, System.Type type)
 	{
 		object o = System.Activator.CreateInstance (type);
-		var fds = type.GetFields ();
+		var fields = type.GetFields ();
 
 
-		for (int i = 0; i < fds.Length; i++) {
+		for (int i = 0; i < fields.Length; i++) {
 
 			try {
 
@@ -126,22 +126,22 @@ public class ConfigManager
 					continue;
 				
 				// type is array
-				if (fds [i].FieldType.IsArray) {
+				if (fields [i].FieldType.IsArray) {
 
 					var strArray = data [i].Split (new char[]{ ';', '；' } , System.StringSplitOptions.RemoveEmptyEntries);
-					var elemType = fds [i].FieldType.GetElementType ();
+					var elemType = fields [i].FieldType.GetElementType ();
 					var arr = System.Array.CreateInstance (elemType, strArray.Length);
 					for (int j = 0; j < arr.Length; j++) {
 						arr.SetValue (System.Convert.ChangeType (strArray [j], elemType), j);
 					}
-					fds [i].SetValue (o, arr);
+					fields [i].SetValue (o, arr);
 					continue;
 				}
 					
-				var val = System.Convert.ChangeType (data [i], fds [i].FieldType);
-				fds [i].SetValue (o, val);
+				var val = System.Convert.ChangeType (data [i], fields [i].FieldType);
+				fields [i].SetValue (o, val);
 			} catch (System.Exception) {
-				Debug.LogErrorFormat("[{0}]ConvertType to {1}  Error {2}", type, fds [i].FieldType, i < data.Count ? data [i] : null);
+				Debug.LogErrorFormat("[{0}]ConvertType to {1}  Error {2}", type, fields [i].FieldType, i < data.Count ? data [i] : null);
 
 				return null;
 
