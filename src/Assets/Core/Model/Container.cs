@@ -23,8 +23,7 @@ public abstract class Container
         {
             if (gs[i].mType == gds.mType && gs[i].mGid == gds.mGid)
             {
-                var dest = gs[i];
-                dest.Count += gds.Count;
+                gs[i].Count += gds.Count;
                 return;
             }
         }
@@ -63,20 +62,20 @@ public abstract class Container
     /// <summary>
     /// 添加
     /// </summary>
-    /// <param name="gods"></param>
-    public virtual void AddGoods<T>(T gods) where T : IGoods
+    /// <param name="goods"></param>
+    public virtual void AddGoods<T>(T goods) where T : IGoods
     {
-        if (gods.mType.CheckIsGoods())
+        if (goods.mType.CheckIsGoods())
         {
-            AddGoods(gods, ref GoodsList);
+            AddGoods(goods, ref GoodsList);
         }
     }
 
-    public virtual void AddRange<T>(List<T> gods) where T : IGoods
+    public virtual void AddRange<T>(List<T> goodsList) where T : IGoods
     {
-        for (int i = 0; i < gods.Count; ++i)
+        for (int i = 0; i < goodsList.Count; ++i)
         {
-            AddGoods(gods[i]);
+            AddGoods(goodsList[i]);
         }
     }
 

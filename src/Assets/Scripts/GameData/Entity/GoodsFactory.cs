@@ -4,7 +4,7 @@ using System.Linq;
 
 public class GoodsFactory
 {
-    private const string CardTempeletPath = "PostCard/CardTemplate";
+    private const string CardTemplatePath = "PostCard/CardTemplate";
     public static Goods CreateGoods(int gid, int count = 1)
     {
         int ID = 0;
@@ -21,8 +21,7 @@ public class GoodsFactory
         goods.NameId = goodsCfg.DesName;
         goods.DesShopId = goodsCfg.DesShop;
         goods.DesPackId = goodsCfg.DesPack;
-        bool bp = goodsCfg.permanent == 1 ? true : false;
-        goods.bPermanent = bp;
+        goods.bPermanent = goodsCfg.permanent == 1;
         goods.TimeFactor = (float)(RandomUtil.RandomInt((int)(goodsCfg.TravelTimeFactorMin * 100), (int)(goodsCfg.TravelTimeFactorMax * 100))) / 100;
         
         return goods;
@@ -160,11 +159,11 @@ public class GoodsFactory
 
         //3. 算这个组合下卡牌数量
         int[] CardNumProp = new int[6];
-        for (int cardNumIndex = 0; cardNumIndex < goodsCfgList.Count; ++cardNumIndex)
+        for (int goodsIndex = 0; goodsIndex < goodsCfgList.Count; ++goodsIndex)
         {
             for (int i = 0; i < 6; i++)
             {
-                CardNumProp[i] += goodsCfgList[cardNumIndex].CradNumProp[i];
+                CardNumProp[i] += goodsCfgList[goodsIndex].CradNumProp[i];
             }
         }
         int CardNum = 5 - RandomUtil.RandomArray(CardNumProp.ToList());
@@ -173,7 +172,7 @@ public class GoodsFactory
         for (int postcardIndex = 0; postcardIndex < CardNum; postcardIndex++)
         {
             Postcard pos = new Postcard();
-            pos.eDir = (eDirection)eDir;
+            pos.eDir = eDir;
             pos.esDir = sDir;
             //title
             int[] cardLProp = new int[5];
@@ -189,30 +188,30 @@ public class GoodsFactory
             pos.cardLv = cLv;
             if (GoodsUtil.IsTRCard(cLv))
             {
-                int[] ctrProps = new int[5];
-                int[] riderProps = new int[5];
-                int[] catProps = new int[5];
+                int[] advenProps = new int[5];
+                int[] tentProps = new int[5];
+                int[] dishProps = new int[5];
                 for (int i = 0; i < goodsCfgList.Count; ++i)
                 {
                     for (int k = 0; k < 5; ++k)
                     {
-                        ctrProps[k] += goodsCfgList[i].AdventrueProps[4 - k];
-                        riderProps[k] += goodsCfgList[i].TentProps[4 - k];
-                        catProps[k] += goodsCfgList[i].DishProps[4 - k];
+                        advenProps[k] += goodsCfgList[i].AdventrueProps[4 - k];
+                        tentProps[k] += goodsCfgList[i].TentProps[4 - k];
+                        dishProps[k] += goodsCfgList[i].DishProps[4 - k];
                     }
                 }
                 int bgIndex = 0;
                 if(cLv ==CardLLv.L_TR_Adven)
                 {
-                    bgIndex = RandomUtil.RandomArray(ctrProps.ToList());
+                    bgIndex = RandomUtil.RandomArray(advenProps.ToList());
                 }
                 else if(cLv == CardLLv.L_TR_Dish)
                 {
-                    bgIndex = RandomUtil.RandomArray(catProps.ToList());
+                    bgIndex = RandomUtil.RandomArray(dishProps.ToList());
                 }
                 else
                 {
-                    bgIndex = RandomUtil.RandomArray(riderProps.ToList());
+                    bgIndex = RandomUtil.RandomArray(tentProps.ToList());
                 }
                 pos.BgIndex = bgIndex + 1;
                 result.Add(pos);
@@ -226,10 +225,9 @@ public class GoodsFactory
                     cardSLProp[1] += goodsCfgList[j].SRcardProps[1];
                     cardSLProp[2] += goodsCfgList[j].SRcardProps[2];
                 }
-                pos.SCardType = (CardSLv)(RandomUtil.RandomArray(cardSLProp.ToList()) + 1);
+                pos.SCardType = (CardSLv)(RandomUtil.RandomArray(cardSLProp.ToList()) + (int)CardSLv.S_SSR_Card);
                 int size = GameConfig.postcard_Num((int)pos.SCardType) ;
-                int index = RandomUtil.RandomInt(1, size);
-                pos.BgIndex = index;
+                pos.BgIndex = RandomUtil.RandomInt(1, size);
                 result.Add(pos);
             }
             else
@@ -244,7 +242,7 @@ public class GoodsFactory
                     }
                 }
 
-                pos.SCardType = (CardSLv)(RandomUtil.RandomArray(cardSLProp.ToList()) + 4);
+                pos.SCardType = (CardSLv)(RandomUtil.RandomArray(cardSLProp.ToList()) + (int)CardSLv.S_A_Card);
                 result.Add(pos);
                 continue;
             }
@@ -389,12 +387,12 @@ public class GoodsFactory
     /// <param name="sLv"></param>
     /// <param name="bRain"></param>
     /// <param name="cfgList"></param>
-    private static void RandomFriend(CardSLv sLv ,bool bRain, int bgIndex ,List<cfg_Goods> cfgList,ref int FriendId, ref int FriendImageIndex, ref int FriendImagePositionIndex)
+    private static void RandomFriend(CardSLv sLv ,bool bRain, int bgIndex ,List<cfg_Goods> cfgList,ref int FriendId, ref int FriendImageId, ref int FriendImagePositionIndex)
     {
         if (!GoodsUtil.IsNormalCard(sLv) || sLv == default(CardSLv))
         {
             FriendId = 0;
-            FriendImageIndex = 0;
+            FriendImageId = 0;
             return;
         }
         int friendProp = 0;
@@ -414,7 +412,7 @@ public class GoodsFactory
         if (ranPropFd > friendProp)
         {
             FriendId = 0;
-            FriendImageIndex = 0;
+            FriendImageId = 0;
             return;
         }
         int ranIndex = RandomUtil.RandomArray(friendIndexProp.ToList()) +1;
@@ -425,21 +423,21 @@ public class GoodsFactory
             {
                 FriendId = 1;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.RainFriend1Tx.Count()-1);
-                FriendImageIndex = cfg.RainFriend1Tx[ranImageIndex];
+                FriendImageId = cfg.RainFriend1Tx[ranImageIndex];
                 return;
             }
             else if(ranIndex == 2)
             {
                 FriendId = 2;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.RainFriend2Tx.Count() - 1);
-                FriendImageIndex = cfg.RainFriend2Tx[ranImageIndex];
+                FriendImageId = cfg.RainFriend2Tx[ranImageIndex];
                 return;
             }
             else if (ranIndex == 3)
             {
                 FriendId = 3;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.RainFriend3Tx.Count() - 1);
-                FriendImageIndex = cfg.RainFriend3Tx[ranImageIndex];
+                FriendImageId = cfg.RainFriend3Tx[ranImageIndex];
                 FriendImagePositionIndex = RandomUtil.RandomInt(0, cfg.ButtflyPsCount-1);
                 return;
             }
@@ -450,21 +448,21 @@ public class GoodsFactory
             {
                 FriendId = 1;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd1Tx.Count() - 1);
-                FriendImageIndex = cfg.NoRainFd1Tx[ranImageIndex];
+                FriendImageId = cfg.NoRainFd1Tx[ranImageIndex];
                 return;
             }
             else if (ranIndex == 2)
             {
                 FriendId = 2;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd2Tx.Count() - 1);
-                FriendImageIndex = cfg.NoRainFd2Tx[ranImageIndex];
+                FriendImageId = cfg.NoRainFd2Tx[ranImageIndex];
                 return;
             }
             else if (ranIndex == 3)
             {
                 FriendId = 3;
                 int ranImageIndex = RandomUtil.RandomInt(0, cfg.NoRainFd3Tx.Count() - 1);
-                FriendImageIndex = cfg.NoRainFd3Tx[ranImageIndex];
+                FriendImageId = cfg.NoRainFd3Tx[ranImageIndex];
                 FriendImagePositionIndex = RandomUtil.RandomInt(0, cfg.ButtflyPsCount-1);
                 return;
             }
@@ -472,13 +470,13 @@ public class GoodsFactory
         if (ranIndex == 4)
         {
             FriendId = 6;
-            FriendImageIndex = cfg.Friend6Tx[RandomUtil.RandomInt(0, cfg.Friend6Tx.Count() - 1)];
+            FriendImageId = cfg.Friend6Tx[RandomUtil.RandomInt(0, cfg.Friend6Tx.Count() - 1)];
            
         }
         if (ranIndex == 5)
         {
             FriendId = 5;
-            FriendImageIndex = cfg.Friend5Tx[RandomUtil.RandomInt(0, cfg.Friend5Tx.Count() - 1)];
+            FriendImageId = cfg.Friend5Tx[RandomUtil.RandomInt(0, cfg.Friend5Tx.Count() - 1)];
          
         }
         if(ranIndex == 3)
@@ -501,7 +499,7 @@ public class GoodsFactory
     {
         List<eSDireciton> sEsDirList = GoodsUtil.GetEsDirectionByDir(eDir);
         List<int> esDirPropList = new List<int>();
-        for (int nedDirIndex = 0; nedDirIndex < sEsDirList.Count; nedDirIndex++)
+        for (int esDirIndex = 0; esDirIndex < sEsDirList.Count; esDirIndex++)
         {
             esDirPropList.Add(0);
         }
@@ -524,13 +522,7 @@ public class GoodsFactory
         {
             RainProp += goodsCfg[gIndex].RainProp;
         }
-        bool result = RandomUtil.RandomInt(0, 100) < RainProp;
-        if (!result)
-        {
-            return false;
-        }
-
-        return true;
+        return RandomUtil.RandomInt(0, 100) < RainProp;
 
     }
 
@@ -540,7 +532,7 @@ public static class GoodsUtil
     public static void GetCfgIndex(int gid, ref int index ,ref int id)
     {
         GoodsType gType = IGoods.GetTypeByGid(gid);
-        id = gid - (int)gType * 100000;
+        id = gid - (int)gType * IGoods.GoodIndexLp;
         if (gType == GoodsType.Gs_Amulet || gType == GoodsType.Gs_Food || gType == GoodsType.Gs_Tools)
         {
             index = (int)gType;
@@ -557,8 +549,7 @@ public static class GoodsUtil
         int index = 0;
         int id = 0;
         GetCfgIndex(gid, ref index, ref id);
-        var cfg = GameConfig.Goods(index, id);
-        return cfg;
+        return GameConfig.Goods(index, id);
     }
 
     public static cfg_specialty GetSpeCfg(int gid)
@@ -566,9 +557,8 @@ public static class GoodsUtil
         int index = 1;
         int id = 0;
         GoodsType gType = IGoods.GetTypeByGid(gid);
-        id = gid - (int)gType * 100000;
-        var cfg = GameConfig.specialty(index, id);
-        return cfg;
+        id = gid - (int)gType * IGoods.GoodIndexLp;
+        return GameConfig.specialty(index, id);
     }
 
     public static cfg_Treasure GetTreasureCfg(int gid)
@@ -576,9 +566,8 @@ public static class GoodsUtil
         int index = 1;
         int id = 0;
         GoodsType gType = IGoods.GetTypeByGid(gid);
-        id = gid - (int)gType * 100000;
-        var cfg = GameConfig.Treasure(index, id);
-        return cfg;
+        id = gid - (int)gType * IGoods.GoodIndexLp;
+        return GameConfig.Treasure(index, id);
     }
 
     public static string GetGoodsSpName(int gid)
@@ -608,19 +597,19 @@ public static class GoodsUtil
         return texture;
     }
     //分离方法
-    public static IGoods SeparateGoods(IGoods gods , int count)
+    public static IGoods SeparateGoods(IGoods goods , int count)
     {
-        if (gods == null || gods.Count < count)
+        if (goods == null || goods.Count < count)
         {
-            Debug.LogErrorFormat("{0} Count is Not enough!", gods == null ? GoodsType.Gs_None : gods.mType);
+            Debug.LogErrorFormat("{0} Count is Not enough!", goods == null ? GoodsType.Gs_None : goods.mType);
             return null;
         }
-        var separateGd = (IGoods)gods.Clone();
-        gods.Count = gods.Count - count;
+        var separateGd = (IGoods)goods.Clone();
+        goods.Count = goods.Count - count;
         separateGd.Count = count;
-        if (gods.Count == 0)
+        if (goods.Count == 0)
         {
-            gods.SetInValid();
+            goods.SetInValid();
         }
         return separateGd;
     }
@@ -737,7 +726,7 @@ public static class GoodsUtil
         return num >= min && num <= max ? true : false;
     }
 
-    #region FillPackge
+    #region FillPackage
     public static void FillPackage()
     {
         Singleton<PlayerData>.Instance.package.bLock = false;
@@ -769,8 +758,7 @@ public static class GoodsUtil
                 }
                 else
                 {
-                    var tmpmuletList = (Goods)GoodsUtil.SeparateGoods(amuletList[rd], 1);
-                    Singleton<PlayerData>.Instance.package.GoodsList[1] = tmpmuletList;
+                    Singleton<PlayerData>.Instance.package.GoodsList[1] = (Goods)GoodsUtil.SeparateGoods(amuletList[rd], 1);
                 }
             }
             

@@ -111,7 +111,7 @@ public class Package : Container
             totalFactor *= GoodsList[index].Valid() ? GoodsList[index].TimeFactor : 1;
         }
         var timeCfg = GameConfig.Time(1, 1);
-        int t = ((int)(timeCfg.GetOutTimeBase * totalFactor)) < (int)timeCfg.ComeBackTimeMin ? timeCfg.ComeBackTimeMin : (int)(timeCfg.GetOutTimeBase * totalFactor);
+        int t = ((int)(timeCfg.GetOutTimeBase * totalFactor)) < timeCfg.ComeBackTimeMin ? timeCfg.ComeBackTimeMin : (int)(timeCfg.GetOutTimeBase * totalFactor);
         return TimeUtil.MinToMs(t);   
     }
 }
@@ -159,12 +159,12 @@ public class Repository : Container
     {
         if (GoodsUtil.CheckIsGoods(gds.mType))
         {
-            Container.AddGoods<Goods>((IGoods)gds, ref GoodsList);
+            Container.AddGoods<Goods>(gds, ref GoodsList);
         }
         else if (gds.mType == GoodsType.Gs_Specialty)
         {
 
-            Container.AddGoods<Specialty>((IGoods)gds, ref SpecialtyList);
+            Container.AddGoods<Specialty>(gds, ref SpecialtyList);
         }
         //带获得次数的添加
         else if (gds.mType == GoodsType.Gs_Treasure)
@@ -181,7 +181,7 @@ public class Repository : Container
             }
             if (!result)
             {
-                Container.AddGoods<Treasure>((IGoods)gds, ref TreasureList);
+                Container.AddGoods<Treasure>(gds, ref TreasureList);
             }           
         }
         else
@@ -198,9 +198,9 @@ public class Repository : Container
         }
         DairyList.Add(dairy);
     }
-    public void AddVoice(Voice voic)
+    public void AddVoice(Voice voice)
     {
-        VoiceList.Add(voic);
+        VoiceList.Add(voice);
     }
 
     public override IGoods FindGoods(int gid)

@@ -37,13 +37,13 @@ public class Voice
 	public int index;
 
 
-	public static string GetVoicePath(Voice voic)
+	public static string GetVoicePath(Voice voice)
 	{
-		if(voic.index == 1)
+		if(voice.index == 1)
 		{
-			return "Voice_" + voic.id;
+			return "Voice_" + voice.id;
 		}
-		return "RVoice_" + voic.id;
+		return "RVoice_" + voice.id;
 	}
 
 	public static string GetVoiceName(int id, bool bRare)
