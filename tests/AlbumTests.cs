@@ -1,4 +1,4 @@
-// Jobs 16-19: the postcard album, diary, collection records and sounds, opened as the game opens them (Outdoor ->
+// The postcard album, diary, collection records and sounds, opened as the game opens them (Outdoor ->
 // Indoor -> InsideRoomUI's buttons), with what they show given through the GM panel (FuncTest).
 using System.Collections.Generic;
 using System.IO;

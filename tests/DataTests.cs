@@ -1,5 +1,5 @@
-// Jobs 3 (config tables), 4 (labels and language), 31 (JSON) and 32 (deep copy), through the first commit's classes
-// as the game reads and calls them.
+// Config tables, labels and language, JSON and deep copy, through the game's own classes as the game reads and
+// calls them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,7 @@ using Xunit;
 
 public class ConfigTableTests
 {
-    // Job 3: the encrypted tables read back as typed rows, and the game builds its shop from them
+    // Config tables: the encrypted tables read back as typed rows, and the game builds its shop from them
     [Fact]
     public void TablesReadBackAsTypedRowsThatTheShopIsBuiltFrom()
     {
@@ -80,7 +80,7 @@ public class LanguageTests
         return GameHarness.Find("UI Root/GuideUI/tabs/step0/dialog_root").GetComponent<UILabel>();
     }
 
-    // Job 4: texts take their parameters (texts or label ids); a new start shows the windows in the saved language
+    // Labels: texts take their parameters (texts or label ids); a new start shows the windows in the saved language
     [Fact]
     public void LabelsTakeParametersAndWindowsShowTheSavedLanguage()
     {
@@ -164,7 +164,7 @@ public class JsonTests
         }
     }
 
-    // Job 31: an SDK answer parses to typed nodes and prints back; a request is built as xUtils builds it
+    // JSON: an SDK answer parses to typed nodes and prints back; a request is built as xUtils builds it
     [Fact]
     public void JsonTextParsesToTypedNodesPrintsBackAndIsBuilt()
     {
@@ -246,7 +246,8 @@ public class DeepCopyTests
         public Trail back;
     }
 
-    // Job 32: DeepCopy_S (BinaryFormatter: on .NET 10 the served package and the project switch) copies a repository
+    // Deep copy: DeepCopy_S (BinaryFormatter: on .NET 10 through the System.Runtime.Serialization.Formatters package
+    // and the EnableUnsafeBinaryFormatterSerialization switch) copies a repository
     // apart from the live one; DeepCopy copies a mail's coins as new coins with the same counts
     [Fact]
     public void DeepCopiesAreEqualAndApart()

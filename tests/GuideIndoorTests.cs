@@ -1,4 +1,4 @@
-// Jobs 5 (guide), 10 (indoor) and 20 (rename and title), through the windows and managers as the game joins them.
+// The guide, indoor, and rename and title, through the windows and managers as the game joins them.
 using UnityEngine;
 using Xunit;
 

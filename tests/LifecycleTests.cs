@@ -1,4 +1,4 @@
-// Jobs 26 (music), 28 (app lifecycle) and 29 (health splash), on a game started as example/ starts it.
+// Music, the app lifecycle and the health splash, on a game started as example/ starts it.
 using System;
 using UnityEngine;
 using Xunit;

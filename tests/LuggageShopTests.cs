@@ -1,4 +1,4 @@
-// Jobs 11 (luggage and desk) and 12 (backpack), through the windows as the game opens them.
+// Luggage and desk, and the backpack, through the windows as the game opens them.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 9 (mail), 25 (money and ticket counters) and 27 (share), through the screens as the game opens them.
+// Mail, the money and ticket counters, and share, through the screens as the game opens them.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -12,7 +12,7 @@ public class MailTests
     {
         GameHarness.Tap("UI Root/Outdoor", "MailBtn");
         GameHarness.Frames(2);
-        return (MailUI)GlobalMonoSingleton<WindowManager>.Instance.GetWindow(WindowDef.MailUI).GetComponent<MailUI>();
+        return GlobalMonoSingleton<WindowManager>.Instance.GetWindow(WindowDef.MailUI).GetComponent<MailUI>();
     }
 
     static string MessageText()

@@ -1,4 +1,4 @@
-// Jobs 6 (clover field), 7 (outdoor events) and 8 (friend visit and feeding), through the Outdoor scene as the game
+// The clover field, outdoor events, and friend visit and feeding, through the Outdoor scene as the game
 // joins it: OutdoorMgr's buttons, the flowers' FlowerItem, the event queue shown when the scene starts.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Jobs 21 (settings), 22 (code exchange), 23 (top-up) and 24 (help), through the windows as the game opens them
+// Settings, code exchange, top-up and help, through the windows as the game opens them
 // and the ppsdk stand-in's answers to xUtils.
 using UnityEngine;
 using Xunit;

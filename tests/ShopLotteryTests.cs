@@ -1,4 +1,4 @@
-// Jobs 13 (shop) and 14 (lottery), through the scenes' managers and the windows they open.
+// The shop and the lottery, through the scenes' managers and the windows they open.
 using UnityEngine;
 using Xunit;
 

@@ -1,5 +1,5 @@
-// Jobs 15 (travel: TimeLine's home/travel state machine, driven by the GM panel's time step) and 30 (the GM panel,
-// FuncTest: shown by a double click, each button).
+// Travel (TimeLine's home/travel state machine, driven by the GM panel's time step) and the GM panel (FuncTest:
+// shown by a double click, each button).
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

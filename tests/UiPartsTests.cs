@@ -1,4 +1,4 @@
-// Job 33: the UI parts, as the screens use them: SceneManager/FadeInOutMono and WindowManager (every screen),
+// The UI parts, as the screens use them: SceneManager/FadeInOutMono and WindowManager (every screen),
 // DragMovePage/Panel/Item (ShopMgr, PhotoMgr, DairyMgr), BlockAline (GamePlayDesUI), TabBtnGroup, ContentResizeBg and
 // OnClickHandle (PrizeDetailUI), and the parts that only scenes hold (DragMono/DragItemMono of OutdoorMgr's field view,
 // FrameAnimation, TabMoveBtn, ScrollViewTop). TabGroup and BtnUpDownTab run in every window test.

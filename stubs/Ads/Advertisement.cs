@@ -1,5 +1,5 @@
-// Stands in for Unity Ads (UnityEngine.Advertisements) as AdsModel calls it. An ad service: a plain stand-in, not
-// rebuilt. It is ready once initialised, and a shown ad ends Finished (resultCallback) at the next UnityHost.FrameTick.
+// Stands in for Unity Ads (UnityEngine.Advertisements) as AdsModel calls it. An ad service: a plain stand-in. It
+// is ready once initialised, and a shown ad ends Finished (resultCallback) at the next UnityHost.FrameTick.
 using System;
 
 namespace UnityEngine.Advertisements

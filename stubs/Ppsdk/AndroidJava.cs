@@ -1,6 +1,6 @@
 // Stands in for Unity's AndroidJavaClass/AndroidJavaObject as xUtils and AppDetech use them: the ppsdk Android SDK
 // (ppsdk.getInstance().getModuleMgr().getIAPModule()). Its answers go, as UnitySendMessage does, to the object holding
-// xUtils, on a later frame. Billing is a plain stand-in, not rebuilt: doPay creates the order (orderCreated) and answers
+// xUtils, on a later frame. Billing is a plain stand-in: doPay creates the order (orderCreated) and answers
 // unpaid (payResult code 2) unless a test called Ppsdk.AnswerNextPayPaid; doConsume answers that the order is unpaid;
 // canQuit is false. doExchange is a small working replacement of the code-exchange server: codes.txt (beside the
 // program) lists the valid codes and their packets, and spent codes are kept in the data folder.

@@ -1,4 +1,4 @@
-// Stands in for the UMeng share SDK's Social class (xUtils.doShare). A share service: a plain stand-in, not rebuilt.
+// Stands in for the UMeng share SDK's Social class (xUtils.doShare). A share service: a plain stand-in.
 // It compiles into the game because it takes the game's own Platform enum; every share reports success (200) at once.
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 // Stands in for Unity's engine (UnityEngine), written from the project's callers: the world of objects and what Unity
 // does with them. The lifecycle (Awake, OnEnable, Start, Update, OnGUI, OnDisable, OnDestroy), SendMessage by
 // reflection, coroutines and Invoke, Destroy at the end of the frame, Instantiate, scene loads and the placeholder
-// rules of DESIGN.md. An exception thrown by a script is logged and the frame goes on. UnityHost drives the frames.
+// rules (README). An exception thrown by a script is logged and the frame goes on. UnityHost drives the frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -800,7 +800,7 @@ namespace UnityEngine
             return g;
         }
 
-        // ---- placeholders (DESIGN.md): what a scene or prefab would hold, made when the code asks for it
+        // ---- placeholders: what a scene or prefab would hold, made when the code asks for it
 
         // before Awake: an empty UIGrid gets its inactive item template, and every null serialized field of a
         // GameObject, Transform or Component type a child named after it (without "m_") holding that type

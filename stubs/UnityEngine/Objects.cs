@@ -56,7 +56,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_asset;          // a loaded prefab: never awake, in no scene
-        internal bool m_placeholder;    // stands for content a scene or prefab would hold (DESIGN.md, "Placeholders")
+        internal bool m_placeholder;    // stands for content a scene or prefab would hold (README, "The stand-ins")
         internal bool m_keep;           // a root kept by DontDestroyOnLoad
         internal int m_fillDepth;       // how many placeholder fields deep it was made
         readonly Transform m_transform;

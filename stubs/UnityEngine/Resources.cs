@@ -116,11 +116,11 @@ namespace UnityEngine
     // the plain prefab file: "PATH [: ITEM ITEM ...]" a line, ITEM "Script" or "Script(field=value; field=value)"
     internal static class PrefabLoader
     {
-        const BindingFlags Any = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         internal static void Build(GameObject root, string path, string[] lines)
         {
-            List<Action> values = new List<Action>();
+            List<Action> assignments = new List<Action>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -172,12 +172,12 @@ namespace UnityEngine
                             continue;
                         string field = pair.Substring(0, eq).Trim();
                         string value = pair.Substring(eq + 1).Trim();
-                        values.Add(() => Set(c, field, value, root, path));
+                        assignments.Add(() => Set(c, field, value, root, path));
                     }
                 }
             }
             // after every line, so that a path may name an object of a later line
-            foreach (Action a in values)
+            foreach (Action a in assignments)
                 a();
         }
 
@@ -206,13 +206,13 @@ namespace UnityEngine
             {
                 for (Type t = c.GetType(); t != null; t = t.BaseType)
                 {
-                    FieldInfo f = t.GetField(member, Any);
+                    FieldInfo f = t.GetField(member, Declared);
                     if (f != null)
                     {
                         f.SetValue(c, Parse(value, f.FieldType, root));
                         return;
                     }
-                    PropertyInfo p = t.GetProperty(member, Any);
+                    PropertyInfo p = t.GetProperty(member, Declared);
                     if (p != null && p.CanWrite)
                     {
                         p.SetValue(c, Parse(value, p.PropertyType, root));
